@@ -14,6 +14,7 @@ namespace BlockEditor2.View {
     /// DialogWindow.xaml の相互作用ロジック
     /// </summary>
     public partial class DialogWindow : Window {
+        private DialogWindow dialogWindow;
         private SplashDialog splash;
         private static class NativeMethods {
             [DllImport("user32.dll")]

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using BlockEditor2.Common;
-using SolriroUI.MessageDialog;
+using static SolriroUI.MessageDialog;
 using SolriroUI.ViewModel;
 using BlockEditor2.Model;
 using BlockEditor2.ViewModel.Dialogs;

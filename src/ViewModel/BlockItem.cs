@@ -2,8 +2,7 @@ using BlockEditor2.Attributes;
 using BlockEditor2.Model;
 using BlockEditor2.Properties;
 using BlockEditor2.ViewModel.Pages;
-using ConetCommon.FileIO.CSV;
-using ConetUI.ViewModel;
+using SolriroUI.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -342,7 +341,7 @@ namespace BlockEditor2.ViewModel
             set
             {
                 color = value;
-                OnPropertyChanged(() => color);
+                OnPropertyChanged(() => Color);
             }
         }
         /// <summary>
@@ -371,7 +370,7 @@ namespace BlockEditor2.ViewModel
             set
             {
                 bgColor = value;
-                OnPropertyChanged(() => bgColor);
+                OnPropertyChanged(() => BgColor);
             }
         }
         public string FontWeight
@@ -380,7 +379,7 @@ namespace BlockEditor2.ViewModel
             set
             {
                 fontWeight = value;
-                OnPropertyChanged(() => fontWeight);
+                OnPropertyChanged(() => FontWeight);
             }
         }
 

@@ -1,5 +1,5 @@
 using BlockEditor2.ViewModel.Dialogs;
-using ConetUI.ViewModel;
+using SolriroUI.ViewModel;
 using System.ComponentModel;
 using System.Windows;
 

@@ -1,5 +1,5 @@
 using BlockEditor2.Model;
-using ConetUI.ViewModel;
+using SolriroUI.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -1,4 +1,4 @@
-using ConetUI.ViewModel;
+using SolriroUI.ViewModel;
 
 namespace BlockEditor2.ViewModel
 {

@@ -9,7 +9,7 @@ namespace BlockEditor2.ViewModel
     public class ShowMessageArgs : EventArgs
     {
         public string Message { get; set; }
-        public ConetUI.MessageDialog.MessageTypes Type { get; set; }
+        public SolriroUI.MessageDialog.MessageTypes Type { get; set; }
         public MessageBoxResult Result { get; set; }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Data;
-using ConetUI.Framework;
 using ConetCommon.Utilities.Attributes;
 using BlockEditor2.Model;
 

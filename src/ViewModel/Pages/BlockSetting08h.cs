@@ -1,5 +1,6 @@
 using BlockEditor2.Attributes;
 using BlockEditor2.Controls.BlockPageView;
+using BlockEditor2.Enums;
 using BlockEditor2.Model;
 using BlockEditor2.Properties;
 using System;

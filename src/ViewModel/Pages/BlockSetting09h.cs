@@ -1,5 +1,6 @@
 using BlockEditor2.Attributes;
 using BlockEditor2.Controls.BlockPageView;
+using BlockEditor2.Enums;
 using BlockEditor2.Model;
 using BlockEditor2.Properties;
 using System;
@@ -141,11 +142,10 @@ namespace BlockEditor2.ViewModel.Pages
             var Now = item.Block.Arg2_4;
             switch (JumpBlocks[Now].Code)
             {                             
-                case (byte)BlockItem.BlockFunctionTypes.Closed_Loop:
-                case (byte)BlockItem.BlockFunctionTypes.End:
-                case (byte)BlockItem.BlockFunctionTypes.Mark_End:
-                case (byte)BlockItem.BlockFunctionTypes.Stop_BlockSetting:
-                case (byte)BlockItem.BlockFunctionTypes.Label_Setting:
+                case (byte)BlockItem.BlockFunctionTypes.Empty:
+                case (byte)BlockItem.BlockFunctionTypes.Block72h:
+                case (byte)BlockItem.BlockFunctionTypes.Block73h:
+                case (byte)BlockItem.BlockFunctionTypes.Block76h:
                     return true;
                 default:
                     return false;
@@ -168,11 +168,10 @@ namespace BlockEditor2.ViewModel.Pages
             // page cannot tell the two cases apart.
             switch (JumpBlocks[Now].Code)
             {                             
-                case (byte)BlockItem.BlockFunctionTypes.Closed_Loop:
-                case (byte)BlockItem.BlockFunctionTypes.End:
-                case (byte)BlockItem.BlockFunctionTypes.Mark_End:
-                case (byte)BlockItem.BlockFunctionTypes.Stop_BlockSetting:
-                case (byte)BlockItem.BlockFunctionTypes.Label_Setting:
+                case (byte)BlockItem.BlockFunctionTypes.Empty:
+                case (byte)BlockItem.BlockFunctionTypes.Block72h:
+                case (byte)BlockItem.BlockFunctionTypes.Block73h:
+                case (byte)BlockItem.BlockFunctionTypes.Block76h:
                     return Resources.MsgErrorJumpBlockInvalid;
                 default:
                     return string.Empty;

@@ -1,4 +1,5 @@
 using BlockEditor2.Attributes;
+using BlockEditor2.Enums;
 using BlockEditor2.Model;
 using BlockEditor2.Properties;
 using System;
@@ -759,8 +760,8 @@ namespace BlockEditor2.ViewModel.Pages
 
             switch ((CompareTargets)item.Block.Arg1)
             {
-                case CompareTargets.DIInput:
-                case CompareTargets.DOOutput:
+                case CompareTargets.InputSignal:
+                case CompareTargets.OutputSignal:
                     return "(IF " + actual + " ... )";
 
                 default:

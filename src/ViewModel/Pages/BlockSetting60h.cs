@@ -1,6 +1,6 @@
+using BlockEditor2.Enums;
 using BlockEditor2.Model;
 using BlockEditor2.ViewModel.Pages;
-using Solriro.Communication.Protocols.SolriroCommunication;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using BlockEditor2.Model;
 using BlockEditor2.ViewModel.Pages;
-using Solriro.Communication.Protocols.SolriroCommunication;
 
 namespace BlockEditor2.ViewModel.Pages
 {

@@ -1,7 +1,7 @@
 using BlockEditor2.Attributes;
+using BlockEditor2.Enums;
 using BlockEditor2.Model;
 using BlockEditor2.ViewModel.Pages;
-using Solriro.Communication.Protocols.SolriroCommunication;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using BlockEditor2.Attributes;
+using BlockEditor2.Enums;
 using BlockEditor2.Model;
 using BlockEditor2.Properties;
 
@@ -188,7 +189,7 @@ namespace BlockEditor2.ViewModel.Pages
                     // combo box is disabled.
                     case 7:
                         {
-                            this.CompareOperator = CompareOperators73h.CommandPosition;
+                            this.CompareOperator = CompareOperators73h.Equal;
                             this.CompareOperatorComboEnabled = false;
                             this.CompareTargetInputEnabled = true;
 
@@ -215,7 +216,7 @@ namespace BlockEditor2.ViewModel.Pages
 
                     case 8:
                         {
-                            this.CompareOperator = CompareOperators73h.CommandPosition;
+                            this.CompareOperator = CompareOperators73h.Equal;
                             this.CompareOperatorComboEnabled = false;
                             this.CompareTargetOutputEnabled = true;
 
@@ -1092,7 +1093,7 @@ namespace BlockEditor2.ViewModel.Pages
             {
                 case 7:
                     {
-                        this.CompareOperator = CompareOperators73h.CommandPosition;
+                        this.CompareOperator = CompareOperators73h.Equal;
                         this.CompareOperatorComboEnabled = false;
                         this.CompareTargetInputEnabled = true;
 
@@ -1103,7 +1104,7 @@ namespace BlockEditor2.ViewModel.Pages
                     }
                 case 8:
                     {
-                        this.CompareOperator = CompareOperators73h.CommandPosition;
+                        this.CompareOperator = CompareOperators73h.Equal;
                         this.CompareOperatorComboEnabled = false;
                         this.CompareTargetOutputEnabled = true;
 

@@ -1,4 +1,5 @@
 using BlockEditor2.Attributes;
+using BlockEditor2.Enums;
 using BlockEditor2.Model;
 using BlockEditor2.Properties;
 using System;
@@ -269,8 +270,8 @@ namespace BlockEditor2.ViewModel.Pages
             // counting begins.
             foreach (var targetblock in blocks.Where((v, i) => first <= i && i < first + count))
             {
-                if (targetblock.Code == (int)BlockCodes.WATCH_MIDDLE_BLOCK ||
-                    targetblock.Code == SystemBlockCodes.IF_WATCH_BLOCK)
+                if (targetblock.Code == (int)BlockItem.BlockFunctionTypes.Block73h ||
+                    targetblock.Code == (int)BlockItem.BlockFunctionTypes.Block76h)
                 {
                     continue;
                 }
@@ -296,14 +297,14 @@ namespace BlockEditor2.ViewModel.Pages
                     int ret = 0;
                     foreach (var targetblock in targetblocks)
                     {
-                        if (targetblock.Code == (int)BlockCodes.WATCH_MIDDLE_BLOCK)
+                        if (targetblock.Code == (int)BlockItem.BlockFunctionTypes.Block73h)
                         {
                             // Middle blocks are also counted across every nested range, not only
                             // the direct one.
                             count73h++;
                             continue;
                         }
-                        else if (targetblock.Code == SystemBlockCodes.IF_WATCH_BLOCK)
+                        else if (targetblock.Code == (int)BlockItem.BlockFunctionTypes.Block76h)
                         {
                             count76h++;
                             ret = validate(targetblock);

@@ -1,4 +1,5 @@
 using BlockEditor2.Attributes;
+using BlockEditor2.Enums;
 using BlockEditor2.Model;
 using BlockEditor2.Properties;
 using System;
@@ -276,9 +277,9 @@ namespace BlockEditor2.ViewModel.Pages
             if (item.Block.Index == 0) return string.Empty;
 
             Block previousBlock = BlockEditorManager.Instance.Params.Blocks[item.Block.Index - 1];
-            if (previousBlock.Code ==     (int)BlockCodes.IF_WATCH_BLOCK ||
-                previousBlock.Code ==     (int)BlockCodes.WATCH_MIDDLE_BLOCK ||
-                previousBlock.Code == SystemBlockCodes.IF_WATCH_BLOCK)
+            if (previousBlock.Code ==     (int)BlockItem.BlockFunctionTypes.Block72h ||
+                previousBlock.Code ==     (int)BlockItem.BlockFunctionTypes.Block73h ||
+                previousBlock.Code == (int)BlockItem.BlockFunctionTypes.Block76h)
             {
                 // Arg5_H of zero reads as AND, any other value as OR.
                 return item.Block.Arg5_H == 0 ? Resources.PreviousLosicalOperationAND : Resources.PreviousLosicalOperationOR;
@@ -323,11 +324,11 @@ namespace BlockEditor2.ViewModel.Pages
                     { 
                         // WATCH_MIDDLE_BLOCK entries are allowed inside the range and need no
                         // further checking.
-                        if (targetblock.Code == (int)BlockCodes.WATCH_MIDDLE_BLOCK)
+                        if (targetblock.Code == (int)BlockItem.BlockFunctionTypes.Block73h)
                         {
                             continue;
                         }
-                        else if (targetblock.Code == SystemBlockCodes.IF_WATCH_BLOCK)
+                        else if (targetblock.Code == (int)BlockItem.BlockFunctionTypes.Block76h)
                         {
                             // A nested IF_WATCH_BLOCK has its own range checked one level deeper;
                             // the first nonzero result stops the scan and is passed up.
