@@ -76,7 +76,7 @@ namespace BlockEditor2.Model
         {
         }
 
-        BlockEditorWindow blockEditorWindow = null;
+        BlockEditorWindow blockEditorWindow;
         public bool IsWindowVisible => blockEditorWindow != null;
 
         internal SyncState AmpRAMSync { get; set; }

@@ -54,10 +54,10 @@ namespace BlockEditor2.Model
         public static MonitorManager Instance { get; set; } = new MonitorManager();
 
         /// <summary>
-        /// CurrentDispatcher belongs to the calling thread. Inside Execute that is the worker
-        /// thread, not the UI thread.
+        /// The dispatcher of the thread that first uses the manager, the window's UI thread, so
+        /// Update is raised there and not on the polling thread.
         /// </summary>
-        static System.Windows.Threading.Dispatcher Dispatcher => System.Windows.Threading.Dispatcher.CurrentDispatcher;
+        static System.Windows.Threading.Dispatcher Dispatcher { get; } = System.Windows.Threading.Dispatcher.CurrentDispatcher;
 
         private MonitorManager()
         {
