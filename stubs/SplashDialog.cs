@@ -28,15 +28,19 @@ namespace SolriroUI.Dialogs
                 button.Click += (s, e) => cancel();
                 panel.Children.Add(button);
             }
+            // A window can own another only once it has been shown.
+            var shownOwner = owner != null && owner.IsVisible ? owner : null;
             window = new Window
             {
-                Owner = owner,
+                Owner = shownOwner,
                 Content = panel,
-                WindowStyle = WindowStyle.ToolWindow,
+                WindowStyle = WindowStyle.None,
+                BorderBrush = System.Windows.Media.Brushes.Gray,
+                BorderThickness = new Thickness(1),
                 SizeToContent = SizeToContent.WidthAndHeight,
                 ResizeMode = ResizeMode.NoResize,
                 ShowInTaskbar = false,
-                WindowStartupLocation = owner == null ? WindowStartupLocation.CenterScreen : WindowStartupLocation.CenterOwner
+                WindowStartupLocation = shownOwner == null ? WindowStartupLocation.CenterScreen : WindowStartupLocation.CenterOwner
             };
             window.Show();
             // The busy work that follows runs on this thread, so the window is painted first.
