@@ -28,7 +28,6 @@ namespace Stubs
         {
             lock (sync)
             {
-                target.Clear();
                 Store(ram, target);
             }
             return true;
