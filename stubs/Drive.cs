@@ -14,7 +14,7 @@ namespace Stubs
         private readonly object sync = new object();
 
         /// <summary>How long each block of the program runs, slow enough to follow by eye.</summary>
-        public int StepMilliseconds { get; set; } = 800;
+        private const int StepMilliseconds = 800;
 
         /// <summary>At power-on RAM is loaded from EEPROM.</summary>
         public Drive(IDictionary<int, uint> eepromContents)

@@ -11,7 +11,21 @@ namespace BlockEditor2.Common
         private readonly Action execute;
         private readonly Func<bool> canExecute;
 
-        public event EventHandler CanExecuteChanged;
+        private EventHandler canExecuteChanged;
+
+        public event EventHandler CanExecuteChanged
+        {
+            add
+            {
+                canExecuteChanged += value;
+                CommandManager.RequerySuggested += value;
+            }
+            remove
+            {
+                canExecuteChanged -= value;
+                CommandManager.RequerySuggested -= value;
+            }
+        }
 
         public DelegateCommand(Action execute) : this(execute, null)
         {
@@ -35,7 +49,7 @@ namespace BlockEditor2.Common
 
         public void RaiseCanExecuteChanged()
         {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+            canExecuteChanged?.Invoke(this, EventArgs.Empty);
         }
     }
 }

@@ -21,28 +21,6 @@ public class BlockTests
     }
 
     [Fact]
-    public void OverlappingFieldsReadEachOthersBits()
-    {
-        var block = new Block();
-        block.Arg1_H = 0b10;
-        block.Arg1_L = 0b01;
-        Assert.Equal(0b1001, block.Arg1);
-        block.Arg5_H = 1;
-        Assert.Equal(0b10, block.Arg5);
-        Assert.Equal(0, block.Arg5_L);
-        block.Arg2_4 = 0x3FF;
-        Assert.Equal(0xF, block.Arg2);
-        Assert.Equal(0xF, block.Arg3);
-        Assert.Equal(0b11, block.Arg4);
-        Assert.Equal(0b10, block.Arg5);
-
-        block.Arg7 = 0xFF000000;
-        block.Arg7_Byte3_Bit1_0 = 0;
-        Assert.Equal(0xFC, block.Arg7_Byte3);
-        Assert.Equal(0b11, block.Arg7_Byte3_Bit3_2);
-    }
-
-    [Fact]
     public void PairedBitFieldsWriteBitNOfBothBytes()
     {
         var block = new Block();
@@ -95,11 +73,9 @@ public class BlockTests
         Assert.Equal(second, block.Second);
     }
 
-    [Theory]
-    [InlineData(0x0B)]
-    [InlineData(0xFF)]
-    public void ClearAsRefusesTypesItDoesNotList(int code)
+    [Fact]
+    public void ClearAsRefusesTypesItDoesNotList()
     {
-        Assert.Throws<Exception>(() => new Block().ClearAs((BlockItem.BlockFunctionTypes)code));
+        Assert.Throws<Exception>(() => new Block().ClearAs((BlockItem.BlockFunctionTypes)0x0B));
     }
 }

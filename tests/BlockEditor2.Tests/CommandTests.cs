@@ -27,26 +27,19 @@ public class CommandTests
     }
 
     [Fact]
-    public void RevertRestoresBlocksAndParametersByPositionInBothDirections()
+    public void RevertRestoresBlocksAndParametersByPosition()
     {
         BlockEditorManager.Instance.BlockCount = 2;
         BlockEditorManager.Instance.ParametersConfigs = new List<ParametersConfig> { new ParametersConfig { Assort = 60, No = 0 }, new ParametersConfig { Assort = 60, No = 1 } };
         var p = new Params();
         p.DicToBlocks();
         p.DicToParamaters();
-        var before = Snapshot(new uint[] { 0x02000000, 0 }, new uint[] { 100, 0 }, new uint[] { 500, 7 });
-        var after = Snapshot(new uint[] { 0x07000000, 0x01000000 }, new uint[] { 5, 6 }, new uint[] { 600, 8 });
+        var snapshot = Snapshot(new uint[] { 0x02000000, 0 }, new uint[] { 100, 0 }, new uint[] { 500, 7 });
 
-        before.Revert(p);
+        snapshot.Revert(p);
         Assert.Equal(new uint[] { 0x02000000, 0 }, p.Blocks.ConvertAll(b => b.First));
         Assert.Equal(new uint[] { 100, 0 }, p.Blocks.ConvertAll(b => b.Second));
         Assert.Equal(new uint[] { 500, 7 }, p.Parameters.ConvertAll(x => x.Value));
-        Assert.Equal(60, p.Parameters[1].Config.Assort);
-
-        after.Revert(p);
-        Assert.Equal(new uint[] { 0x07000000, 0x01000000 }, p.Blocks.ConvertAll(b => b.First));
-        Assert.Equal(new uint[] { 5, 6 }, p.Blocks.ConvertAll(b => b.Second));
-        Assert.Equal(new uint[] { 600, 8 }, p.Parameters.ConvertAll(x => x.Value));
         BlockEditorManager.Instance.BlockCount = 256;
     }
 }

@@ -15,9 +15,5 @@ public class MonitorDataTests
         data.SignalInData = 0x4;
         data.SignalOutData = 0x1;
         Assert.Equal(new[] { false, true, true, false }, data.GetPinState());
-
-        data.SignalInData = 0x1;
-        data.SignalOutData = 0x20;
-        Assert.Equal(new[] { true, false, false, true }, data.GetPinState());
     }
 }

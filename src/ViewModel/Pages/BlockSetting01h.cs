@@ -9,19 +9,6 @@ namespace BlockEditor2.ViewModel.Pages
     public class BlockSetting01h : BlockSetting02h
     {
         /// <summary>
-        /// 移動量
-        /// </summary>
-        public int Distance
-        {
-            get { return Position; }
-            set
-            {
-                Position = value;
-                this.OnPropertyChanged(() => Distance);
-            }
-        }
-
-        /// <summary>
         /// 1つ目のパラメータを取得
         /// </summary>
         public static new string GetParam1(BlockItem item)
