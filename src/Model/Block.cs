@@ -53,7 +53,7 @@ namespace BlockEditor2.Model
 
                 Byte mask = 0xFF; // Code最大値。
                                   // Bit31~24(7:0)
-                uint code = Convert.ToUInt32((value & mask) << 24); //  Bit31~24(7:0)
+                uint code = Convert.ToUInt32((value & mask)) << 24; //  Bit31~24(7:0)
                 uint data = First & 0xFFFFFF;
                 First = code | data;
             }
@@ -379,7 +379,7 @@ namespace BlockEditor2.Model
             set
             {
                 Byte mask = 0xFF; // Code最大値。
-                uint code = Convert.ToUInt32((value & mask) << 24);
+                uint code = Convert.ToUInt32((value & mask)) << 24;
                 uint data = Second & 0x00FFFFFF;
                 Second = code | data;
             }
@@ -397,7 +397,6 @@ namespace BlockEditor2.Model
             set
             {
                 Byte mask = 0b11; // Code最大値。
-                // The shift is applied after the conversion, on a uint, unlike the other setters.
                 uint code = Convert.ToUInt32((value & mask)) << 24;
                 uint data = Second & 0xFCFFFFFF;
                 Second = code | data;
@@ -671,7 +670,7 @@ namespace BlockEditor2.Model
         public void ForceUpdateCode(byte code)
         {
             // Bit31~24(7:0)
-            uint gencode = Convert.ToUInt32(( code & 0xFF) << 24); //  Bit31~24(7:0)
+            uint gencode = Convert.ToUInt32(( code & 0xFF)) << 24; //  Bit31~24(7:0)
             uint data = First & 0xFFFFFF;
             First = gencode | data;
         }

@@ -78,10 +78,6 @@ namespace BlockEditor2.Model
 
         private void Execute()
         {
-            // Setting monitoring to true again here means a Stop that comes before the task starts
-            // is overwritten.
-            monitoring = true;
-
             monitorData.PinsConfigs = BlockEditorManager.Instance.PinsConfigs;
             while (true)
             {

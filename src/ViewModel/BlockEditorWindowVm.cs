@@ -150,6 +150,7 @@ namespace BlockEditor2.ViewModel
                     OnPropertyChanged(() => OnMonitoring);
 
                     BlockItemDeleteCommand.RaiseCanExecuteChanged();
+                    BlockItemDeleteEmptyCommand.RaiseCanExecuteChanged();
                     BlockItemInsertCommand.RaiseCanExecuteChanged();
                     BlockItemCopyCommand.RaiseCanExecuteChanged();
                     BlockItemPasteCommand.RaiseCanExecuteChanged();

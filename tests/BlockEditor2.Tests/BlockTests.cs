@@ -15,6 +15,8 @@ public class BlockTests
         Assert.Equal(0xFFBFFF12u, block.First);
         block.Arg7_Byte1 = 0;
         Assert.Equal(0xFFFF00FFu, block.Second);
+        block.Arg7_Byte3 = 0x80;
+        Assert.Equal(0x80FF00FFu, block.Second);
         block.Arg2_4 = 1025;
         Assert.Equal(1, block.Arg2_4);
         Assert.Equal(0xFFB00712u, block.First);
@@ -34,13 +36,15 @@ public class BlockTests
     }
 
     [Fact]
-    public void CodeFFIsIgnored()
+    public void CodeFFIsIgnoredAndOnlyForceUpdateCodeStoresIt()
     {
         var block = new Block { First = 0x02123456 };
         block.Code = 0xFF;
         Assert.Equal(0x02123456u, block.First);
-        block.Code = 0x70;
-        Assert.Equal(0x70123456u, block.First);
+        block.Code = 0x80;
+        Assert.Equal(0x80123456u, block.First);
+        block.ForceUpdateCode(0xFF);
+        Assert.Equal(0xFF123456u, block.First);
     }
 
     [Theory]

@@ -57,6 +57,7 @@ namespace BlockEditor2.ViewModel.Pages
             {
                 UndoManager.Instance.Do(currentItem);
                 currentItem.Block.Arg5_L = (byte)value;
+                currentItem.ParameterChanged();
                 OnPropertyChanged(() => RunType);
             }
         }
@@ -80,9 +81,9 @@ namespace BlockEditor2.ViewModel.Pages
             }
             set
             {
+                // A name not in the list, such as null while the list refreshes, changes nothing.
+                if (!BlockItems.Contains(value)) return;
                 UndoManager.Instance.Do(currentItem);
-                // IndexOf returns -1 for a name not in the list, and the byte cast turns that into
-                // 255.
                 currentItem.Block.Arg2_4 = (byte)BlockItems.IndexOf(value);
                 currentItem.ParameterChanged();
                 OnPropertyChanged(() => JumpTo);
@@ -140,6 +141,10 @@ namespace BlockEditor2.ViewModel.Pages
         {
             var JumpBlocks = BlockEditorManager.Instance.Params.Blocks;
             var Now = item.Block.Arg2_4;
+            // Flags the same targets as GetWarningString: outside the list or unsupported too.
+            var supportBlocks = BlockItem.SupportedBlocks[BlockEditorManager.Instance.BlockVersion];
+            if (Now >= JumpBlocks.Count || !supportBlocks.Any(b => JumpBlocks[Now].Code == (byte)b))
+                return true;
             switch (JumpBlocks[Now].Code)
             {                             
                 case (byte)BlockItem.BlockFunctionTypes.Empty:
@@ -159,7 +164,7 @@ namespace BlockEditor2.ViewModel.Pages
             // Supported kinds depend on the editor's current block version. A target the version
             // does not support is flagged before the kind check runs.
             var supportBlocks = BlockItem.SupportedBlocks[BlockEditorManager.Instance.BlockVersion];
-            if (!supportBlocks.Any(b => JumpBlocks[Now].Code == (byte)b))
+            if (Now >= JumpBlocks.Count || !supportBlocks.Any(b => JumpBlocks[Now].Code == (byte)b))
             {
                 //如果區塊不在允許區塊內
                 return Resources.MsgErrorJumpBlockInvalid;

@@ -118,15 +118,16 @@ namespace BlockEditor2.ViewModel.Pages
             }
             set
             {
-                // The undo snapshot is taken before the equality check returns.
-                UndoManager.Instance.Do(this.currentItem);
-
-                // Selecting the target that is already stored leaves the block and the layout
-                // untouched, which avoids wiping the signal settings or the compare value.
+                // Selecting the target that is already stored leaves the block, the layout and
+                // the undo history untouched, which avoids wiping the signal settings or the
+                // compare value.
                 if (this.currentItem.Block.Arg1 == (byte)value)
                 {
                     return;
                 }
+
+                // The undo snapshot is taken only for a real change of target.
+                UndoManager.Instance.Do(this.currentItem);
 
                 // Arg1 is written before the switch, so every property raised inside the switch
                 // already reflects the new target.
@@ -144,8 +145,9 @@ namespace BlockEditor2.ViewModel.Pages
                         // forced to code 10 so that the stored block stays consistent while the
                         // combo is disabled.
                         this.currentItem.Block.Code = 10;
-                        // Every input bit field is reset to NoCompere, so signals chosen for an
-                        // earlier target do not carry over into the new one.
+                        // Arg7 is cleared and every input bit field is reset to NoCompere, so
+                        // signals or a value chosen for an earlier target do not carry over.
+                        this.currentItem.Block.Arg7 = 0;
                         this.currentItem.Block.Arg7_Byte0_Bit0_and_Byte2_Bit0 = Convert.ToUInt32(SignalSettings.NoCompere);
                         this.currentItem.Block.Arg7_Byte0_Bit1_and_Byte2_Bit1 = Convert.ToUInt32(SignalSettings.NoCompere);
                         this.currentItem.Block.Arg7_Byte0_Bit2_and_Byte2_Bit2 = Convert.ToUInt32(SignalSettings.NoCompere);
@@ -187,8 +189,9 @@ namespace BlockEditor2.ViewModel.Pages
                         this.CompareTargetOtherHeight = 0;
 
                         this.currentItem.Block.Code = 10;
-                        // Only the output bit fields backing the nine output properties are reset.
-                        // Other bits in Arg7 keep whatever they held.
+                        // Arg7 is cleared and the output bit fields backing the nine output
+                        // properties are reset, so no input bit or value is left behind.
+                        this.currentItem.Block.Arg7 = 0;
                         this.currentItem.Block.Arg7_Byte0_Bit0_and_Byte2_Bit0 = Convert.ToUInt32(SignalSettings.NoCompere);
                         this.currentItem.Block.Arg7_Byte0_Bit1_and_Byte2_Bit1 = Convert.ToUInt32(SignalSettings.NoCompere);
                         this.currentItem.Block.Arg7_Byte0_Bit2_and_Byte2_Bit2 = Convert.ToUInt32(SignalSettings.NoCompere);
@@ -678,11 +681,10 @@ namespace BlockEditor2.ViewModel.Pages
             }
             set
             {
+                // A name not in the list, such as null while the list refreshes, changes nothing.
+                if (!this.BlockItems.Contains(value)) return;
                 UndoManager.Instance.Do(this.currentItem);
 
-                // IndexOf returns -1 for a name that is not in BlockItems, and Convert.ToUInt16
-                // throws an OverflowException on -1. The block is only written for names found in
-                // the list.
                 this.currentItem.Block.Arg2_4 = Convert.ToUInt16(this.BlockItems.IndexOf(value));
                 this.currentItem.ParameterChanged();
 
@@ -719,14 +721,14 @@ namespace BlockEditor2.ViewModel.Pages
         public static string GetWarningString(BlockItem item)
         {
             var blocks = BlockEditorManager.Instance.Params.Blocks;
-            // Arg2_4 indexes the parameter block list, so it must lie inside that list.
+            // Arg2_4 indexes the parameter block list; a target outside that list is invalid.
             var jump = item.Block.Arg2_4;
 
             var type = BlockItem.SupportedBlocks[BlockEditorManager.Instance.BlockVersion];
             // The target block's code must be one of the codes supported for the current block
             // version. Any other code is reported before the explicit exclusions below are
             // checked.
-            if (!type.Any(b => blocks[jump].Code == (byte)b))
+            if (jump >= blocks.Count || !type.Any(b => blocks[jump].Code == (byte)b))
             {
                 return Resources.MsgErrorJumpBlockInvalid;
             }
@@ -807,10 +809,9 @@ namespace BlockEditor2.ViewModel.Pages
                     int adUnit = (int)BlockEditorManager.Instance.Params.GetValue(3, 39);
                     adUnit = adUnit != 0 ? adUnit : ADUnit;
 
-                    // The scale factor uses integer division before widening to long. With adUnit
-                    // 13944 the factor is 2, so a value of 6972 becomes 13944. With adUnit 27888
-                    // the factor is 1.
-                    var calculate = value * (long)(ADUnit / adUnit);
+                    // The scale factor keeps its fraction. With adUnit 13944 the factor is 2, so a
+                    // value of 6972 becomes 13944. With adUnit 27888 the factor is 1.
+                    var calculate = value * ((double)ADUnit / adUnit);
                     // The count is scaled so that ADUnit counts equal 10. For example, 13944 * 10
                     // / 27888 = 5, rounded to four places with midpoints going away from zero.
                     var result = Math.Round(calculate * 10d / (double)ADUnit, 4, MidpointRounding.AwayFromZero);

@@ -69,9 +69,9 @@ namespace BlockEditor2.ViewModel.Pages
             get { return this.BlockItems[(int)this.currentItem.Block.Arg6]; }
             set
             {
+                // A name not in the list, such as null while the list refreshes, changes nothing.
+                if (!this.BlockItems.Contains(value)) return;
                 UndoManager.Instance.Do(this.currentItem);
-                // IndexOf returns -1 for an unknown name, and Convert.ToUInt16 throws on a
-                // negative value, so the name must come from BlockItems.
                 this.currentItem.Block.Arg6 = (byte)Convert.ToUInt16(this.BlockItems.IndexOf(value));
                 this.currentItem.ParameterChanged();
 
@@ -163,6 +163,8 @@ namespace BlockEditor2.ViewModel.Pages
             get { return this.BlockItems[(int)this.currentItem.Block.Arg7_Byte2]; }
             set
             {
+                // A name not in the list, such as null while the list refreshes, changes nothing.
+                if (!this.BlockItems.Contains(value)) return;
                 UndoManager.Instance.Do(this.currentItem);
                 this.currentItem.Block.Arg7_Byte2 = (byte)Convert.ToUInt16(this.BlockItems.IndexOf(value));
                 this.currentItem.ParameterChanged();
@@ -238,9 +240,8 @@ namespace BlockEditor2.ViewModel.Pages
             List<Block> blocks = BlockEditorManager.Instance.Params.Blocks;
             byte jump = item.Block.Arg7_Byte2;
             var block_versions = BlockItem.SupportedBlocks[BlockEditorManager.Instance.BlockVersion];
-            // blocks[jump] is indexed straight from the stored byte, so a jump index at or past
-            // blocks.Count throws rather than warning.
-            if (!block_versions.Any(b => blocks[jump].Code == (byte)b))
+            // A jump index at or past blocks.Count is reported like an unsupported target.
+            if (jump >= blocks.Count || !block_versions.Any(b => blocks[jump].Code == (byte)b))
                 return Properties.Resources.MsgErrorJumpBlockInvalid;
             switch (blocks[jump].Code)
             {

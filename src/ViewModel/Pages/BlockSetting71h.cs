@@ -61,13 +61,13 @@ namespace BlockEditor2.ViewModel.Pages
             get { return (ConditionTypes)currentItem.Block.Arg5_L; }
             set
             {
-                // The undo snapshot is taken even when the value turns out unchanged.
-                UndoManager.Instance.Do(currentItem);
+                // An unchanged value returns before the undo snapshot is taken.
                 ConditionTypes Value = (ConditionTypes)currentItem.Block.Arg5_L;
                 if (Value == value)
                 {
                     return;
                 }
+                UndoManager.Instance.Do(currentItem);
                 // Judgment type does not use the timer, so the time is cleared to 0 and the input
                 // is disabled.
                 if (value == ConditionTypes.Judgment)
@@ -97,8 +97,9 @@ namespace BlockEditor2.ViewModel.Pages
             get { return BlockItems[currentItem.Block.Arg6]; }
             set
             {
+                // A name not in the list, such as null while the list refreshes, changes nothing.
+                if (!BlockItems.Contains(value)) return;
                 UndoManager.Instance.Do(currentItem);
-                // A name not in the list gives IndexOf -1, and Convert.ToUInt16 throws on it.
                 currentItem.Block.Arg6 = (byte)Convert.ToUInt16(BlockItems.IndexOf(value));
                 currentItem.ParameterChanged();
                 OnPropertyChanged(() => FirstBlock);
@@ -200,6 +201,8 @@ namespace BlockEditor2.ViewModel.Pages
             get { return BlockItems[currentItem.Block.Arg2_4]; }
             set
             {
+                // A name not in the list, such as null while the list refreshes, changes nothing.
+                if (!BlockItems.Contains(value)) return;
                 UndoManager.Instance.Do(currentItem);
                 currentItem.Block.Arg2_4 = (byte)Convert.ToUInt16(BlockItems.IndexOf(value));
                 currentItem.ParameterChanged();
@@ -366,9 +369,8 @@ namespace BlockEditor2.ViewModel.Pages
             List<Block> blocks = BlockEditorManager.Instance.Params.Blocks;
             var jump = item.Block.Arg2_4;
             var bs = BlockItem.SupportedBlocks[BlockEditorManager.Instance.BlockVersion];
-            // Indexes blocks by the jump value without a bounds check, so a target outside the
-            // block list throws.
-            if (!bs.Any(b => blocks[jump].Code == (byte)b))
+            // A target outside the block list is reported like an unsupported one.
+            if (jump >= blocks.Count || !bs.Any(b => blocks[jump].Code == (byte)b))
             {
                 return Resources.MsgErrorJumpBlockInvalid;
             }

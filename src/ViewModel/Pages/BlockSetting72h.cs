@@ -100,9 +100,9 @@ namespace BlockEditor2.ViewModel.Pages
             get { return BlockItems[currentItem.Block.Arg6]; }
             set
             {
+                // A name not in the list, such as null while the list refreshes, changes nothing.
+                if (!BlockItems.Contains(value)) return;
                 UndoManager.Instance.Do(currentItem);
-                // A name not in the list gives IndexOf -1; Convert.ToUInt16(-1) throws
-                // OverflowException, so only listed names can be assigned.
                 currentItem.Block.Arg6 = (byte)Convert.ToUInt16(BlockItems.IndexOf(value));
                 currentItem.ParameterChanged();
                 OnPropertyChanged(() => FirstBlock);

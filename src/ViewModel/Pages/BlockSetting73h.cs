@@ -173,13 +173,14 @@ namespace BlockEditor2.ViewModel.Pages
 
             set
             {
-                UndoManager.Instance.Do(this.currentItem);
-                // Selecting the target that is already set changes nothing. This check keeps the
-                // signal and value resets below from wiping an existing setting.
+                // Selecting the target that is already set changes nothing and records no undo
+                // step. This check keeps the signal and value resets below from wiping an
+                // existing setting.
                 if (this.currentItem.Block.Arg1 == (byte)value)
                 {
                     return;
                 }
+                UndoManager.Instance.Do(this.currentItem);
 
                 this.currentItem.Block.Arg1 = (byte)value;
                 switch (this.currentItem.Block.Arg1)
@@ -198,8 +199,9 @@ namespace BlockEditor2.ViewModel.Pages
                             this.CompareTargetOtherHeight = 0;
 
                             // Input and output signals are stored in the same Arg7 bit fields, so
-                            // SI1 and S-RDY share one field. Clearing every input condition here
-                            // removes whatever the previous target left in Arg7.
+                            // SI1 and S-RDY share one field. Arg7 is zeroed first, so nothing the
+                            // previous target left in it stays as a hidden condition.
+                            this.currentItem.Block.Arg7 = 0;
                             this.SignalInputSI1 = SignalSettings.NoCompere;
                             this.SignalInputSI2 = SignalSettings.NoCompere;
                             this.SignalInputSI3 = SignalSettings.NoCompere;
@@ -224,9 +226,10 @@ namespace BlockEditor2.ViewModel.Pages
                             this.CompareTargetOutputHeight = 30;
                             this.CompareTargetOtherHeight = 0;
 
-                            // These use the same Arg7 fields as the input signals. Only the fields
-                            // listed here are cleared, so WARN1, WARN2 and INP2 reach into byte 1
-                            // and byte 3 as well.
+                            // These use the same Arg7 fields as the input signals, and WARN1, WARN2
+                            // and INP2 reach into byte 1 and byte 3 as well. Arg7 is zeroed first,
+                            // so input bits such as SI7-SI10 do not stay set.
+                            this.currentItem.Block.Arg7 = 0;
                             this.SignalOutput_S_RDY = SignalSettings.NoCompere;
                             this.SignalOutput_ALM = SignalSettings.NoCompere;
                             this.SignalOutput_INP = SignalSettings.NoCompere;
@@ -1004,10 +1007,10 @@ namespace BlockEditor2.ViewModel.Pages
                             adDenominator = ADUnit;
                         }
 
-                        // The middle factor is an integer quotient of ADUnit by the divisor. For
+                        // The middle factor is ADUnit over the divisor, kept as a fraction. For
                         // example, with the divisor equal to ADUnit and arg7 = 27888, this gives
                         // 27888 * 1 * 10 / 27888 = 10, which displays as "10".
-                        adToPressureValue = Math.Round((Int64)arg7 * ((Int64)ADUnit / adDenominator) * 10d / ADUnit, 4, MidpointRounding.AwayFromZero);
+                        adToPressureValue = Math.Round((Int64)arg7 * ((double)ADUnit / adDenominator) * 10d / ADUnit, 4, MidpointRounding.AwayFromZero);
                         return (adToPressureValue).ToString("#,0.##") +
                             " " + Resources.VoltUnit;
                     }

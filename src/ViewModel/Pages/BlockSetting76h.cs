@@ -89,9 +89,9 @@ namespace BlockEditor2.ViewModel.Pages
             }
             set
             {
+                // A name not in the list, such as null while the list refreshes, changes nothing.
+                if (!BlockItems.Contains(value)) return;
                 UndoManager.Instance.Do(currentItem);
-                // The selected name is stored as its index in the name list; a name not found
-                // gives -1, which Convert.ToUInt16 rejects with an exception.
                 currentItem.Block.Arg6 = (byte)Convert.ToUInt16(BlockItems.IndexOf(value));
                 currentItem.ParameterChanged();
 
