@@ -37,21 +37,21 @@ namespace BlockEditor2.View {
             internal static extern IntPtr GetSystemMenu(IntPtr hWnd, bool bRevert);
         }
 
-        private const int GWLEXSTYLE = (-20);
-        private const int WSEXDLGMODALFRAME = 0x00000001;
-        private const int WSEXTOOLWINDOW = 0x00000080;
-        private const int SWPNOSIZE = 0x0001;
-        private const int SWPNOMOVE = 0x0002;
-        private const int SWPNOZORDER = 0x0004;
-        private const int SWPFRAMECHANGED = 0x0020;
-        private const uint WMSETICON = 0x0080;
+        private const int GWL_EXSTYLE = (-20);
+        private const int WS_EX_DLGMODALFRAME = 0x00000001;
+        private const int WS_EX_TOOLWINDOW = 0x00000080;
+        private const int SWP_NOSIZE = 0x0001;
+        private const int SWP_NOMOVE = 0x0002;
+        private const int SWP_NOZORDER = 0x0004;
+        private const int SWP_FRAMECHANGED = 0x0020;
+        private const uint WM_SETICON = 0x0080;
 
-        private const uint MFBYCOMMAND = 0x00000000;
-        private const uint MFDISABLED = 0x00000002;
-        private const uint SCMAXIMIZE = 0xF030; //WM_SYSCOMMAND
-        private const uint SCMINIMIZE = 0xF020; //WM_SYSCOMMAND
-        private const uint SCRESTORE = 0xF120; //WM_SYSCOMMAND
-        private const uint SCSIZE = 0xF000; //WM_SYSCOMMAND
+        private const uint MF_BYCOMMAND = 0x00000000;
+        private const uint MF_DISABLED = 0x00000002;
+        private const uint SC_MAXIMIZE = 0xF030; //WM_SYSCOMMAND
+        private const uint SC_MINIMIZE = 0xF020; //WM_SYSCOMMAND
+        private const uint SC_RESTORE = 0xF120; //WM_SYSCOMMAND
+        private const uint SC_SIZE = 0xF000; //WM_SYSCOMMAND
 
         public DialogWindow(BlockEditor2.ViewModel.Dialogs.IDialogVm pageVm, TitleBar.ButtonVisibility visibility = TitleBar.ButtonVisibility.CloseOnly) {
             InitializeComponent();
@@ -68,8 +68,7 @@ namespace BlockEditor2.View {
         }
 
         public virtual MessageBoxResult ShowMessageDialog(string message, MessageDialog.MessageTypes type) {
-            var ret = MessageDialog.ShowDialog(type, message, this);
-            return ret;
+            return MessageDialog.ShowDialog(type, message, this);
         }
 
         public virtual void ShowSplash(string message, Action cancelAction) {
@@ -117,10 +116,10 @@ namespace BlockEditor2.View {
             var handle = new WindowInteropHelper(this).Handle;
             var sysMenuHandle = NativeMethods.GetSystemMenu(handle, false);
 
-            NativeMethods.EnableMenuItem(sysMenuHandle, SCMAXIMIZE, MFDISABLED);
-            NativeMethods.EnableMenuItem(sysMenuHandle, SCSIZE, MFDISABLED);
-            NativeMethods.EnableMenuItem(sysMenuHandle, SCMINIMIZE, MFDISABLED);
-            NativeMethods.EnableMenuItem(sysMenuHandle, SCRESTORE, MFDISABLED);
+            NativeMethods.EnableMenuItem(sysMenuHandle, SC_MAXIMIZE, MF_DISABLED);
+            NativeMethods.EnableMenuItem(sysMenuHandle, SC_SIZE, MF_DISABLED);
+            NativeMethods.EnableMenuItem(sysMenuHandle, SC_MINIMIZE, MF_DISABLED);
+            NativeMethods.EnableMenuItem(sysMenuHandle, SC_RESTORE, MF_DISABLED);
         }
 
 
@@ -144,18 +143,18 @@ namespace BlockEditor2.View {
 
             // フレームなしのダイアログに見えるように修正する
             IntPtr handle = new WindowInteropHelper(this).Handle;
-            int style = NativeMethods.GetWindowLong(handle, GWLEXSTYLE);
+            int style = NativeMethods.GetWindowLong(handle, GWL_EXSTYLE);
 
             // Existing extended styles are kept; only the modal-frame bit is added.
-            NativeMethods.SetWindowLong(handle, GWLEXSTYLE, style | WSEXDLGMODALFRAME);
+            NativeMethods.SetWindowLong(handle, GWL_EXSTYLE, style | WS_EX_DLGMODALFRAME);
 
             // WM_SETICON with a zero icon clears the big icon (wParam 1) and the small icon
             // (wParam 0), so the title bar shows no icon.
-            NativeMethods.SendMessage(handle, WMSETICON, new IntPtr(1), IntPtr.Zero);
-            NativeMethods.SendMessage(handle, WMSETICON, IntPtr.Zero, IntPtr.Zero);
+            NativeMethods.SendMessage(handle, WM_SETICON, new IntPtr(1), IntPtr.Zero);
+            NativeMethods.SendMessage(handle, WM_SETICON, IntPtr.Zero, IntPtr.Zero);
             // Style changes take effect only when the frame is recalculated. The flags keep size,
             // position and z-order unchanged.
-            NativeMethods.SetWindowPos(handle, IntPtr.Zero, 0, 0, 0, 0, SWPNOSIZE | SWPNOMOVE | SWPNOZORDER | SWPFRAMECHANGED);
+            NativeMethods.SetWindowPos(handle, IntPtr.Zero, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_NOZORDER | SWP_FRAMECHANGED);
         }
 
         private void DialogFrame_Navigating(object sender, NavigatingCancelEventArgs e) {
