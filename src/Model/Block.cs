@@ -41,8 +41,7 @@ namespace BlockEditor2.Model
             get
             {
                 // Bit31~24(7:0)
-                byte code = Convert.ToByte((First >> 24) & 0xFF); // Bit31~24(7:0)
-                return code;
+                return Convert.ToByte((First >> 24) & 0xFF); // Bit31~24(7:0)
             }
             set
             {
@@ -66,8 +65,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((First >> 20) & 0xF);
-                return code;
+                return Convert.ToByte((First >> 20) & 0xF);
             }
             set
             {
@@ -83,8 +81,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((First >> 22) & 0x3); // bit22
-                return code;
+                return Convert.ToByte((First >> 22) & 0x3); // bit22
             }
             set
             {
@@ -98,8 +95,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((First >> 20) & 0x3); // bit20
-                return code;
+                return Convert.ToByte((First >> 20) & 0x3); // bit20
             }
             set
             {
@@ -116,8 +112,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((First >> 16) & 0xF);
-                return code;
+                return Convert.ToByte((First >> 16) & 0xF);
             }
             set
             {
@@ -131,8 +126,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((First >> 18) & 0x3); // bit18
-                return code;
+                return Convert.ToByte((First >> 18) & 0x3); // bit18
             }
             set
             {
@@ -146,8 +140,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((First >> 16) & 0x3); // bit16
-                return code;
+                return Convert.ToByte((First >> 16) & 0x3); // bit16
             }
             set
             {
@@ -166,8 +159,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                UInt16 code = Convert.ToUInt16((First >> 10) & 0x3FF);
-                return code;
+                return Convert.ToUInt16((First >> 10) & 0x3FF);
             }
             set
             {
@@ -184,8 +176,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((First >> 12) & 0xF);
-                return code;
+                return Convert.ToByte((First >> 12) & 0xF);
             }
             set
             {
@@ -199,8 +190,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((First >> 14) & 0x3);
-                return code;
+                return Convert.ToByte((First >> 14) & 0x3);
             }
             set
             {
@@ -214,8 +204,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((First >> 12) & 0x3);
-                return code;
+                return Convert.ToByte((First >> 12) & 0x3);
             }
             set
             {
@@ -232,8 +221,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((First >> 10) & 0b11);
-                return code;
+                return Convert.ToByte((First >> 10) & 0b11);
             }
             set
             {
@@ -250,8 +238,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((First >> 8) & 0x3); // bit9,8
-                return code;
+                return Convert.ToByte((First >> 8) & 0x3); // bit9,8
             }
             set
             {
@@ -265,8 +252,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((First >> 9) & 0x1);
-                return code;
+                return Convert.ToByte((First >> 9) & 0x1);
             }
             set
             {
@@ -280,8 +266,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((First >> 8) & 0x1);
-                return code;
+                return Convert.ToByte((First >> 8) & 0x1);
             }
             set
             {
@@ -298,8 +283,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((First) & 0xFF);
-                return code;
+                return Convert.ToByte((First) & 0xFF);
             }
             set
             {
@@ -328,8 +312,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((Second) & 0xFF);
-                return code;
+                return Convert.ToByte((Second) & 0xFF);
             }
             set
             {
@@ -343,8 +326,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((Second >> 8) & 0xFF);
-                return code;
+                return Convert.ToByte((Second >> 8) & 0xFF);
             }
             set
             {
@@ -358,8 +340,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((Second >> 16) & 0xFF);
-                return code;
+                return Convert.ToByte((Second >> 16) & 0xFF);
             }
             set
             {
@@ -373,8 +354,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((Second >> 24) & 0xFF);
-                return code;
+                return Convert.ToByte((Second >> 24) & 0xFF);
             }
             set
             {
@@ -391,8 +371,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((Second >> 24) & 0b11);
-                return code;
+                return Convert.ToByte((Second >> 24) & 0b11);
             }
             set
             {
@@ -406,8 +385,7 @@ namespace BlockEditor2.Model
         {
             get
             {
-                byte code = Convert.ToByte((Second >> 26) & 0b11);
-                return code;
+                return Convert.ToByte((Second >> 26) & 0b11);
             }
             set
             {
@@ -427,240 +405,208 @@ namespace BlockEditor2.Model
         {
             get
             {
-                var ret = Second & 0x0001_0001;
-                return ret;
+                return Second & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) ;
-                var ret3 = Second & 0xFFFE_FFFE;
-                Second = ret2 | ret3;
+                var code = value & 0x0001_0001;
+                var data = Second & 0xFFFE_FFFE;
+                Second = code | data;
             }
         }
         public UInt32 Arg7_Byte0_Bit1_and_Byte2_Bit1
         {
             get
             {
-                var ret = (Second >> 1) & 0x0001_0001;
-                return ret;
+                return (Second >> 1) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 1;
-                var ret3 = Second & 0xFFFD_FFFD;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 1;
+                var data = Second & 0xFFFD_FFFD;
+                Second = code | data;
             }
         }
         public UInt32 Arg7_Byte0_Bit2_and_Byte2_Bit2
         {
             get
             {
-                var ret = (Second >> 2) & 0x0001_0001;
-                return ret;
+                return (Second >> 2) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 2;
-                var ret3 = Second & 0xFFFB_FFFB;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 2;
+                var data = Second & 0xFFFB_FFFB;
+                Second = code | data;
             }
         }
         public UInt32 Arg7_Byte0_Bit3_and_Byte2_Bit3
         {
             get
             {
-                var ret = (Second >> 3) & 0x0001_0001;
-                return ret;
+                return (Second >> 3) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 3;
-                var ret3 = Second & 0xFFF7_FFF7;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 3;
+                var data = Second & 0xFFF7_FFF7;
+                Second = code | data;
             }
         }
         public UInt32 Arg7_Byte0_Bit4_and_Byte2_Bit4
         {
             get
             {
-                var ret = (Second >> 4) & 0x0001_0001;
-                return ret;
+                return (Second >> 4) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 4;
-                var ret3 = Second & 0xFFEF_FFEF;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 4;
+                var data = Second & 0xFFEF_FFEF;
+                Second = code | data;
             }
         }
         public UInt32 Arg7_Byte0_Bit5_and_Byte2_Bit5
         {
             get
             {
-                var ret = (Second >> 5) & 0x0001_0001;
-                return ret;
+                return (Second >> 5) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 5;
-                var ret3 = Second & 0xFFDFFFDF;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 5;
+                var data = Second & 0xFFDFFFDF;
+                Second = code | data;
             }
         }
         public UInt32 Arg7_Byte0_Bit6_and_Byte2_Bit6
         {
             get
             {
-                var ret = (Second >> 6) & 0x0001_0001;
-                return ret;
+                return (Second >> 6) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 6;
-                var ret3 = Second & 0xFFBFFFBF;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 6;
+                var data = Second & 0xFFBFFFBF;
+                Second = code | data;
             }
         }
         public UInt32 Arg7_Byte0_Bit7_and_Byte2_Bit7
         {
             get
             {
-                var ret = (Second >> 7) & 0x0001_0001;
-                return ret;
+                return (Second >> 7) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 7;
-                var ret3 = Second & 0xFF7FFF7F;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 7;
+                var data = Second & 0xFF7FFF7F;
+                Second = code | data;
             }
         }
         public UInt32 Arg7_Byte1_Bit0_and_Byte3_Bit0
         {
             get
             {
-                var ret = (Second >> 8) & 0x0001_0001;
-                return ret; 
+                return (Second >> 8) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 8;
-                var ret3 = Second & 0xFEFFFEFF;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 8;
+                var data = Second & 0xFEFFFEFF;
+                Second = code | data;
             }
         }
         public UInt32 Arg7_Byte1_Bit1_and_Byte3_Bit1
         {
             get
             {
-                var ret = (Second >> 9) & 0x0001_0001;
-                return ret;
+                return (Second >> 9) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 9;
-                var ret3 = Second & 0xFDFFFDFF;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 9;
+                var data = Second & 0xFDFFFDFF;
+                Second = code | data;
             }
         }
-        public UInt32 Arg7_Byte1_Bit2_and_ByUte3_Bit2
+        public UInt32 Arg7_Byte1_Bit2_and_Byte3_Bit2
         {
             get
             {
-                var ret = (Second >> 10) & 0x0001_0001;
-                return ret;
+                return (Second >> 10) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 10;
-                var ret3 = Second & 0xFBFFFBFF;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 10;
+                var data = Second & 0xFBFFFBFF;
+                Second = code | data;
             }
         }
         public UInt32 Arg7_Byte1_Bit3_and_Byte3_Bit3
         {
             get
             {
-                var ret = (Second >> 11) & 0x0001_0001;
-                return ret;
+                return (Second >> 11) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 11;
-                var ret3 = Second & 0xF7FFF7FF;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 11;
+                var data = Second & 0xF7FFF7FF;
+                Second = code | data;
             }
         }
         public UInt32 Arg7_Byte1_Bit4_and_Byte3_Bit4
         {
             get
             {
-                var ret = (Second >> 12) & 0x0001_0001;
-                return ret;
+                return (Second >> 12) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 12;
-                var ret3 = Second & 0xEFFFEFFF;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 12;
+                var data = Second & 0xEFFFEFFF;
+                Second = code | data;
             }
         }
         public UInt32 Arg7_Byte1_Bit5_and_Byte3_Bit5
         {
             get
             {
-                var ret = (Second >> 13) & 0x0001_0001;
-                return ret;
+                return (Second >> 13) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 13;
-                var ret3 = Second & 0xDFFFDFFF;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 13;
+                var data = Second & 0xDFFFDFFF;
+                Second = code | data;
             }
         }
         public UInt32 Arg7_Byte1_Bit6_and_Byte3_Bit6
         {
             get
             {
-                var ret = (Second >> 14) & 0x0001_0001;
-                return ret;
+                return (Second >> 14) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 14;
-                var ret3 = Second & 0xBFFFBFFF;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 14;
+                var data = Second & 0xBFFFBFFF;
+                Second = code | data;
             }
         }
         public UInt32 Arg7_Byte1_Bit7_and_Byte3_Bit7
         {
             get
             {
-                var ret = (Second >> 15) & 0x0001_0001;
-                return ret;
+                return (Second >> 15) & 0x0001_0001;
             }
             set
             {
-                var ret1 = value & 0x0001_0001;
-                var ret2 = Convert.ToUInt32(ret1) << 15;
-                var ret3 = Second & 0x7FFF7FFF;
-                Second = ret2 | ret3;
+                var code = (value & 0x0001_0001) << 15;
+                var data = Second & 0x7FFF7FFF;
+                Second = code | data;
             }
         }
         /// <summary>
