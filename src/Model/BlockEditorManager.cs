@@ -169,7 +169,7 @@ namespace BlockEditor2.Model
 
             if (result == 0)
             {
-                Params.DicToParamaters();
+                Params.DicToParameters();
                 Params.DicToBlocks();
                 AmpRAMSync = SyncState.NotSync;
                 vm.UpdateButtonEnabled();
@@ -181,7 +181,7 @@ namespace BlockEditor2.Model
         {
             // Parameters and blocks are written into the dictionary first, so the callback sees
             // the current edits.
-            Params.ParamatersToDic();
+            Params.ParametersToDic();
             Params.BlocksToDic();
 
             if (WELVAREX6SaveParams(Params, path))
@@ -196,7 +196,7 @@ namespace BlockEditor2.Model
         {
             if (WELVAREX6ReadParams(Params))
             {
-                Params.DicToParamaters();
+                Params.DicToParameters();
                 Params.DicToBlocks();
                 AmpRAMSync = SyncState.SyncRAM_SyncEEP;
                 vm.UpdateButtonEnabled();
@@ -207,7 +207,7 @@ namespace BlockEditor2.Model
 
         internal bool WriteParams(Params.WriteTypes type)
         {
-            Params.ParamatersToDic();
+            Params.ParametersToDic();
             Params.BlocksToDic();
 
             if (WELVAREX6WriteParams(Params, type))

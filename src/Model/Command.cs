@@ -11,15 +11,15 @@ namespace BlockEditor2.Model
     {
         List<Block> blocks;
         List<Parameter> parameters;
-        BlockItem block;
-        ParameterItem param;
+        BlockItem blockItem;
+        ParameterItem parameterItem;
 
-        public Command(Params p, BlockItem item, ParameterItem param)
+        public Command(Params p, BlockItem item, ParameterItem parameterItem)
         {
             blocks = new List<Block>();
             parameters = new List<Parameter>();
-            block = item;
-            this.param = param;
+            blockItem = item;
+            this.parameterItem = parameterItem;
 
 
             foreach (var b in p.Blocks)
@@ -39,8 +39,8 @@ namespace BlockEditor2.Model
             }
         }
 
-        public BlockItem BlockItem => block;
-        public ParameterItem ParameterItem => param;
+        public BlockItem BlockItem => blockItem;
+        public ParameterItem ParameterItem => parameterItem;
 
         /// <summary>
         /// Restores by position. This assumes the block and parameter counts have not changed since

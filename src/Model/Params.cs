@@ -30,8 +30,8 @@ namespace BlockEditor2.Model
             {
                 // Key = assort * 256 + no; for example, assort 56 with no 3 gives 14339. A missing
                 // key returns 0, so it cannot be told apart from a stored 0.
-                int tmp = (assort * 256) + no;
-                return ParamsDic[tmp];
+                int key = (assort * 256) + no;
+                return ParamsDic[key];
             }
             catch (Exception e)
             {
@@ -41,14 +41,14 @@ namespace BlockEditor2.Model
         }
         public void SetValue(int assort, int no, uint value)
         {
-            int tmp = (assort * 256) + no;
-            if (ParamsDic.ContainsKey(tmp))
+            int key = (assort * 256) + no;
+            if (ParamsDic.ContainsKey(key))
             {
-                ParamsDic[tmp] = value;
+                ParamsDic[key] = value;
             }
             else
             {
-                ParamsDic.Add(tmp, value);
+                ParamsDic.Add(key, value);
             }
         }
 
@@ -69,7 +69,7 @@ namespace BlockEditor2.Model
             return 0;
         }
 
-        internal void DicToParamaters()
+        internal void DicToParameters()
         {
             // Rebuilt from the manager's ParametersConfigs in config order. Command.Revert depends
             // on this order.
@@ -86,7 +86,7 @@ namespace BlockEditor2.Model
             }
         }
 
-        internal void ParamatersToDic()
+        internal void ParametersToDic()
         {
             foreach (var param in Parameters)
             {

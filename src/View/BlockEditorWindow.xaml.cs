@@ -52,31 +52,31 @@ namespace BlockEditor2.View {
 
 
         private void ShowMessageDialog(object sender, ViewModel.ShowMessageArgs args) {
-            string[] results;
+            string[] captions;
 
             // Captions are passed in the order of the buttons for each type. An unknown type gets
             // no captions.
             switch (args.Type) {
                 case MessageDialog.MessageTypes.YesNo:
-                    results = new[] { Properties.Resources.MsgDlgYes, Properties.Resources.MsgDlgNo };
+                    captions = new[] { Properties.Resources.MsgDlgYes, Properties.Resources.MsgDlgNo };
                     break;
                 case MessageDialog.MessageTypes.YesNoCancel:
-                    results = new[] { Properties.Resources.MsgDlgYes, Properties.Resources.MsgDlgNo, Properties.Resources.MsgDlgCancel };
+                    captions = new[] { Properties.Resources.MsgDlgYes, Properties.Resources.MsgDlgNo, Properties.Resources.MsgDlgCancel };
                     break;
                 case MessageDialog.MessageTypes.OkCancel:
-                    results = new[] { Properties.Resources.MsgDlgOk, Properties.Resources.MsgDlgCancel };
+                    captions = new[] { Properties.Resources.MsgDlgOk, Properties.Resources.MsgDlgCancel };
                     break;
                 case MessageDialog.MessageTypes.Ok:
-                    results = new[] { Properties.Resources.MsgDlgOk };
+                    captions = new[] { Properties.Resources.MsgDlgOk };
                     break;
                 default:
-                    results = new string[0];
+                    captions = new string[0];
                     break;
             }
 
             // The result is written back into the event args, so the raiser reads it after raising
             // the event.
-            args.Result = MessageDialog.ShowDialogEx(args.Type, args.Message, this, results);
+            args.Result = MessageDialog.ShowDialogEx(args.Type, args.Message, this, captions);
         }
 
         private void ShowSplashDialog(object sender, ViewModel.ShowMessageArgs args) {

@@ -101,11 +101,11 @@ namespace BlockEditor2.ViewModel
 
         public BlockItem SelectedBlockItem {
             set {
-                selectedBlcokItem = value;
+                selectedBlockItem = value;
                 OnPropertyChanged( () => SelectedBlockItem );
                 SelectedBlockItemChangedCommandExec();
             }
-            get { return selectedBlcokItem; }
+            get { return selectedBlockItem; }
         }
         
         public string SelectedBlockItemName {
@@ -207,7 +207,7 @@ namespace BlockEditor2.ViewModel
         private bool onMonitoring;
         private BlockEditorManager.ConnectionState connectionState;
 
-        private BlockItem selectedBlcokItem;
+        private BlockItem selectedBlockItem;
         private BlockItem clipboardBlockItem = new BlockItem(new Block());
 
         private int lastMonitorBlockNumber = 0;
@@ -229,7 +229,7 @@ namespace BlockEditor2.ViewModel
             // ブロック
             BlockItemDoubleClickCommand = new DelegateCommand(BlockItemDoubleClickCommandExec);
             BlockItemDeleteCommand = new DelegateCommand(BlockItemDeleteCommandExec, CanBlockItemDeleteCommandExec);
-            BlockItemDeleteEmptyCommand = new DelegateCommand(BlockItemDeleteEmptyCommandExcec, CanBlockItemDeleteCommandExec);
+            BlockItemDeleteEmptyCommand = new DelegateCommand(BlockItemDeleteEmptyCommandExec, CanBlockItemDeleteCommandExec);
             BlockItemInsertCommand = new DelegateCommand(BlockItemInsertCommandExec, CanBlockItemInsertCommandExec);
             BlockItemCopyCommand = new DelegateCommand(BlockItemCopyCommandExec, CanBlockItemCopyCommandExec);
             BlockItemPasteCommand = new DelegateCommand(BlockItemPasteCommandExec, CanBlockItemPasteCommandExec);
@@ -397,7 +397,7 @@ namespace BlockEditor2.ViewModel
                     break;
                 case BlockItem.BlockFunctionTypes.BlockUnsupported:
                     CurrentPageVm = PageBlockSettingUnSupported;
-                    PageBlockSettingUnSupported.UpdateBlockItem(selectedBlcokItem);
+                    PageBlockSettingUnSupported.UpdateBlockItem(selectedBlockItem);
                     break;
             }
             OnPropertyChanged(() => CurrentPageVm);
@@ -557,7 +557,7 @@ namespace BlockEditor2.ViewModel
                 var paramItem = new ParameterItem(item);
                 // Every parameter change refreshes all blocks, because block displays depend on
                 // parameter values.
-                paramItem.ParamterChanged += UpdateBlocks;
+                paramItem.ParameterChanged += UpdateBlocks;
                 ParameterItems.Add( paramItem );
             }
         }
@@ -680,10 +680,10 @@ namespace BlockEditor2.ViewModel
         {
             // The undo snapshot is taken before anything changes, so Undo can restore the state
             // from before the delete.
-            UndoManager.Instance.Do(selectedBlcokItem);
+            UndoManager.Instance.Do(selectedBlockItem);
 
             int delIndex = BlockItems.IndexOf(SelectedBlockItem);
-            int blockNum = BlockEditorManager.Instance.BlockCount - 1;
+            int lastIndex = BlockEditorManager.Instance.BlockCount - 1;
 
             // Index references in every block are shifted before the contents move, so links to
             // blocks after the deleted one still point at the same logic.
@@ -694,14 +694,14 @@ namespace BlockEditor2.ViewModel
             // Blocks are copied forward from the deleted slot. For example, with BlockCount 5 and
             // the item at index 1 deleted, 2 goes to 1, 3 to 2 and 4 to 3, and then slot 4 is
             // cleared.
-            for (int i = delIndex; i < blockNum; i++)
+            for (int i = delIndex; i < lastIndex; i++)
             {
                 BlockItems[i + 1].CopyTo(BlockItems[i]);
             }
 
             // The list length never changes, so the last slot must be reset or it would hold a
             // duplicate of the block before it.
-            BlockItems[blockNum].ClearAs(BlockItem.BlockFunctionTypes.Empty);
+            BlockItems[lastIndex].ClearAs(BlockItem.BlockFunctionTypes.Empty);
 
             UpdateBlocks();
             SelectedBlockItemChangedCommandExec();
@@ -711,9 +711,9 @@ namespace BlockEditor2.ViewModel
         /// Clears the selected block in place without moving the other blocks, unlike the shifting
         /// delete.
         /// </summary>
-        void BlockItemDeleteEmptyCommandExcec()
+        void BlockItemDeleteEmptyCommandExec()
         {
-            UndoManager.Instance.Do(selectedBlcokItem);
+            UndoManager.Instance.Do(selectedBlockItem);
         
             SelectedBlockItem.ClearAs(BlockItem.BlockFunctionTypes.Empty);
 
@@ -737,9 +737,7 @@ namespace BlockEditor2.ViewModel
 
             if(BlockItem.BlockFunctionTypes.Empty != BlockItems[BlockEditorManager.Instance.BlockCount - 1].Type )
             {
-                var res = MessageBoxResult.None;
-
-                res = ShowMessageDialog(Resources.MsgBlockLastInsert, MessageTypes.Question);
+                var res = ShowMessageDialog(Resources.MsgBlockLastInsert, MessageTypes.Question);
                 if(res == MessageBoxResult.No)
                 {
                     return;
@@ -747,7 +745,7 @@ namespace BlockEditor2.ViewModel
             }
             // The snapshot is taken only after the user has confirmed, so a cancelled insert
             // leaves no undo step.
-            UndoManager.Instance.Do(selectedBlcokItem);
+            UndoManager.Instance.Do(selectedBlockItem);
 
             // The loop starts at the second-to-last slot because the last slot is overwritten.
             lastIndex = BlockEditorManager.Instance.BlockCount - 2;            
@@ -843,7 +841,7 @@ namespace BlockEditor2.ViewModel
         {
             // Unsupported blocks cannot be copied, so they cannot be spread through paste or
             // insert.
-            if (selectedBlcokItem.Type == BlockItem.BlockFunctionTypes.BlockUnsupported)
+            if (selectedBlockItem.Type == BlockItem.BlockFunctionTypes.BlockUnsupported)
             {
                 return false;
             }
@@ -856,11 +854,10 @@ namespace BlockEditor2.ViewModel
         /// </summary>
         void BlockItemPasteCommandExec()
         {
-            var res = MessageBoxResult.None;
-            res = ShowMessageDialog(Resources.MsgBlockPaste, MessageTypes.Question);
+            var res = ShowMessageDialog(Resources.MsgBlockPaste, MessageTypes.Question);
             if (res == MessageBoxResult.Yes)
             {
-                UndoManager.Instance.Do(selectedBlcokItem);
+                UndoManager.Instance.Do(selectedBlockItem);
 
                 clipboardBlockItem.CopyTo(SelectedBlockItem);
                 CopyClear();
@@ -911,14 +908,14 @@ namespace BlockEditor2.ViewModel
                 // Setting the selection also opens the settings page of the running block, so the
                 // page follows the device while monitoring.
                 SelectedBlockItem = updatedSelected;
-                OnPropertyChanged(() => selectedBlcokItem);
+                OnPropertyChanged(() => selectedBlockItem);
 
                 // Pin states are matched to PinItems by position, so the returned list must be at
                 // least as long as PinItems.
-                var pinStrList = data.GetPinState();
+                var pinStates = data.GetPinState();
                 for (int i = 0; i < PinItems.Count; ++i)
                 {
-                    PinItems[i].State = pinStrList[i];
+                    PinItems[i].State = pinStates[i];
                 }
             }
             else
@@ -1016,8 +1013,7 @@ namespace BlockEditor2.ViewModel
 
             var dialog = new SaveFileDialog();
             // The suggested file name is the current local time in a sortable numeric form.
-            var currentDate = DateTime.Now.ToString("yyyyMMddHHmmss");
-            dialog.FileName = currentDate;
+            dialog.FileName = DateTime.Now.ToString("yyyyMMddHHmmss");
             dialog.Filter = Resources.DefaultObj;
             if (dialog.ShowDialog() != true)
             {

@@ -27,9 +27,9 @@ namespace BlockEditor2.ViewModel
         public void UpdateBlocks()
         {
             Blocks.Clear();
-            var bs = BlockEditorManager.Instance.Params.Blocks;
+            var blocks = BlockEditorManager.Instance.Params.Blocks;
             int i = 0;
-            foreach (var b in bs)
+            foreach (var b in blocks)
             {
                 var blockItem = new BlockItem(b);
                 Blocks.Add("" + i + " : " + blockItem.TypeString);
@@ -43,15 +43,14 @@ namespace BlockEditor2.ViewModel
         /// </summary>
         public string NextBlocks(int now)
         {
-            if ((now) == BlockEditorManager.Instance.BlockCount - 1)
+            if (now == BlockEditorManager.Instance.BlockCount - 1)
             {
                 return "End";
             }
             else
             {
-                int index = now;
-                var bs = BlockEditorManager.Instance.Params.Blocks;
-                BlockItem blockItem = new BlockItem(bs[index]);
+                var blocks = BlockEditorManager.Instance.Params.Blocks;
+                BlockItem blockItem = new BlockItem(blocks[now]);
                 return "" + (now + 1) + " : " + "[" + blockItem.TypeString + "]";
             }
         }

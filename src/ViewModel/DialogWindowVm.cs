@@ -26,14 +26,14 @@ namespace BlockEditor2.ViewModel
 
         public Window OwnerWindow { get; set; }
 
-        private bool overlayVisiblity;
-        public bool OverlayVisiblity
+        private bool overlayVisibility;
+        public bool OverlayVisibility
         {
-            get => overlayVisiblity;
+            get => overlayVisibility;
             set
             {
-                overlayVisiblity = value;
-                OnPropertyChanged(() => OverlayVisiblity);
+                overlayVisibility = value;
+                OnPropertyChanged(() => OverlayVisibility);
             }
         }
 

@@ -22,7 +22,7 @@ namespace BlockEditor2.ViewModel
         /// <summary>
         /// Invoked without a null check, so a handler must be attached before any value changes.
         /// </summary>
-        public event System.Action ParamterChanged = null;
+        public event System.Action ParameterChanged = null;
 
         public ParameterItem(Parameter p)
         {
@@ -67,7 +67,7 @@ namespace BlockEditor2.ViewModel
                     // Recorded before the write so the undo entry holds the old value.
                     UndoManager.Instance.Do(this);
                     parameter.Value = value;
-                    ParamterChanged();
+                    ParameterChanged();
                     OnPropertyChanged(() => NumericInputValue);
                     OnPropertyChanged(() => Value);
                 }
@@ -88,8 +88,7 @@ namespace BlockEditor2.ViewModel
         {
             get
             {
-                uint val = parameter.Value;
-                var index = parameter.Config.ParameterSelectionItemsValue.IndexOf(val);
+                var index = parameter.Config.ParameterSelectionItemsValue.IndexOf(parameter.Value);
                 return ParameterSelectionItems[index];
             }
             set
@@ -110,7 +109,7 @@ namespace BlockEditor2.ViewModel
                     // Text not in the list throws rather than writing a value.
                     throw new NotImplementedException();
                 }
-                ParamterChanged();
+                ParameterChanged();
                 OnPropertyChanged(() => ParameterSelectedItem);
                 OnPropertyChanged(() => Value);
             }

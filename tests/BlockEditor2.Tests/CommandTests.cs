@@ -33,7 +33,7 @@ public class CommandTests
         BlockEditorManager.Instance.ParametersConfigs = new List<ParametersConfig> { new ParametersConfig { Assort = 60, No = 0 }, new ParametersConfig { Assort = 60, No = 1 } };
         var p = new Params();
         p.DicToBlocks();
-        p.DicToParamaters();
+        p.DicToParameters();
         var snapshot = Snapshot(new uint[] { 0x02000000, 0 }, new uint[] { 100, 0 }, new uint[] { 500, 7 });
 
         snapshot.Revert(p);

@@ -28,7 +28,7 @@ public class ManagerTests
             Manager.Params.SetValue(56, 0, 0x02000000);
             Manager.Params.SetValue(60, 0, 500);
             Manager.Params.DicToBlocks();
-            Manager.Params.DicToParamaters();
+            Manager.Params.DicToParameters();
             test();
         }
         finally
@@ -45,7 +45,7 @@ public class ManagerTests
                 Manager.Params.ParamsDic.Add(entry.Key, entry.Value);
             }
             Manager.Params.DicToBlocks();
-            Manager.Params.DicToParamaters();
+            Manager.Params.DicToParameters();
             Manager.IsEdited = edited;
             Manager.AmpRAMSync = sync;
         }

@@ -57,12 +57,12 @@ public class ParamsTests
         p.SetValue(60, 64, 1);
         p.SetValue(60, 0, 500);
 
-        p.DicToParamaters();
+        p.DicToParameters();
         Assert.Equal(new uint[] { 1, 500, 0 }, p.Parameters.ConvertAll(x => x.Value));
         Assert.Same(BlockEditorManager.Instance.ParametersConfigs[1], p.Parameters[1].Config);
 
         p.Parameters[1].Value = 600;
-        p.ParamatersToDic();
+        p.ParametersToDic();
         Assert.Equal(600u, p.ParamsDic[60 * 256]);
         Assert.Equal(0u, p.ParamsDic[60 * 256 + 1]);
         Assert.Equal(600u, p.GetParameterValue(60, 0));

@@ -202,14 +202,14 @@ namespace BlockEditor2.View.Converters
             // The key packs two numbers: the quotient by 256 must equal Assort and the remainder
             // must equal No. For example, 15376 gives 60 and 16, so the label reads "Pr60.16 "
             // followed by the config name.
-            int first = key / 256;
-            int second = key % 256;
+            int assort = key / 256;
+            int no = key % 256;
 
             // Every config is checked, so if several match, the last one wins. If none match, the
             // incoming enumVal is returned as it is, which the callers pass as an empty string.
             foreach (var config in configs)
             {
-                if (first == config.Assort && second == config.No)
+                if (assort == config.Assort && no == config.No)
                 {
                     enumVal = "Pr" + config.Assort.ToString() + "." + config.No.ToString() + " " + config.Name;
                 }
