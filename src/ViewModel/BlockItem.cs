@@ -168,13 +168,13 @@ namespace BlockEditor2.ViewModel
                             // Arg6 is the first step of the range and Arg1 is its length, so the
                             // last step is Arg6 + Arg1 - 1. For example, Arg6 = 10 and Arg1 = 3
                             // cover steps 10 to 12.
-                            string sequenceFr = BlockItemsSelections.Instance.Blocks[Block.Arg6];
+                            string sequenceFrom = BlockItemsSelections.Instance.Blocks[Block.Arg6];
                             // When the computed end lies past the list, the raw number is shown
                             // with the invalid label instead of being looked up. With 12 entries,
                             // Arg6 = 10 and Arg1 = 4 give an end of 13, which displays as "13 : "
                             // followed by that label.
                             string sequenceTo = (Block.Arg6 + Block.Arg1 - 1 < BlockItemsSelections.Instance.Blocks.Count) ? BlockItemsSelections.Instance.Blocks[Block.Arg6 + Block.Arg1 - 1] : $"{(Block.Arg6 + Block.Arg1 - 1)} : {Properties.Resources.BlockItemNameInvalid}";
-                            return $"{sequenceFr} to {sequenceTo}";
+                            return $"{sequenceFrom} to {sequenceTo}";
                         }
                     case BlockFunctionTypes.Block09h:
                     case BlockFunctionTypes.Block0Ah:

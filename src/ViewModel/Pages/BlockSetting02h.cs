@@ -293,15 +293,15 @@ namespace BlockEditor2.ViewModel.Pages
         }
 
         /// <summary>
-        /// Arg1 is used directly as the parameter number on device type 60. Scale code 1 on
+        /// Arg1 is used directly as the parameter number on assort 60. Scale code 1 on
         /// parameter 64 divides by ten, so a base of 1234 gives 123.4.
         /// </summary>
         private static double GetActualSpeed(BlockItem item)
         {
-            int deviceType = 60;
+            int assort = 60;
             int parameter = item.Block.Arg1;
-            int targetSpeedBase = (int)BlockEditorManager.Instance.Params.GetParameterValue(deviceType, parameter);
-            int velocityScale = (int)BlockEditorManager.Instance.Params.GetParameterValue(60, 64);
+            int targetSpeedBase = (int)BlockEditorManager.Instance.Params.GetParameterValue(assort, parameter);
+            int velocityScale = (int)BlockEditorManager.Instance.Params.GetParameterValue(assort, 64);
             double velocityScaleTime;
             switch (velocityScale)
             {
@@ -314,29 +314,28 @@ namespace BlockEditor2.ViewModel.Pages
                     velocityScaleTime = 1;
                     break;
             }
-            return (double)((double)targetSpeedBase * (double)velocityScaleTime);
+            return targetSpeedBase * velocityScaleTime;
         }
         private static string GetActualSpeedWarningString(BlockItem item)
         {
-            double iSpeed = GetActualSpeed(item);
             // Only an exact zero raises the warning. A result that merely displays as "0" does
             // not.
-            if (iSpeed.Equals(0))
+            if (GetActualSpeed(item).Equals(0))
             { return Properties.Resources.MsgErrorZeroSetting; }
             else { return string.Empty; }
         }
 
         private static double GetActualAccelerationTime(BlockItem item)
         {
-            int deviceType = 60;
+            int assort = 60;
             // Acceleration presets start at parameter 16, so preset index n reads parameter n +
             // 16.
-            int parameter = (int)item.Block.Arg2 + 16;
-            int AccelerationTimeBase = (int)BlockEditorManager.Instance.Params.GetParameterValue(deviceType, parameter);
+            int parameter = item.Block.Arg2 + 16;
+            int AccelerationTimeBase = (int)BlockEditorManager.Instance.Params.GetParameterValue(assort, parameter);
             // The speed is cut to a whole number, so an actual speed below 1 gives a zero time and
             // a warning.
             int targetSpeed = (int)GetActualSpeed(item);
-            int accelerationTimeScale = (int)BlockEditorManager.Instance.Params.GetParameterValue(60, 56);
+            int accelerationTimeScale = (int)BlockEditorManager.Instance.Params.GetParameterValue(assort, 56);
             int accelerationTimeModuleFactor = 3000;
             double timeScale;
             // Codes other than 1, 5, 10, 100 and 1000, including 0, give a scale of 1.
@@ -369,25 +368,24 @@ namespace BlockEditor2.ViewModel.Pages
             }
 
             // Example: base 500, speed 123, scale code 5 (0.5): 500 * 123 * 0.5 / 3000 = 10.25 ms.
-            return ((double)(AccelerationTimeBase * targetSpeed) * timeScale) / (double)accelerationTimeModuleFactor;
+            return (AccelerationTimeBase * targetSpeed) * timeScale / accelerationTimeModuleFactor;
         }
         private static string GetActualAccelerationTimeWarningString(BlockItem item)
         {
-            double iSpeed = GetActualAccelerationTime(item);
-            if (iSpeed.Equals(0))
+            if (GetActualAccelerationTime(item).Equals(0))
             { return Properties.Resources.MsgErrorZeroSetting; }
             else { return string.Empty; }
         }
 
         private static double GetActualDecelerationTime(BlockItem item)
         {
-            int deviceType = 60;
+            int assort = 60;
             // Deceleration presets start at parameter 32, and the time scale comes from parameter
             // 57.
-            int parameter = (int)item.Block.Arg3 + 32;
-            int DecelerationTimeBase = (int)BlockEditorManager.Instance.Params.GetParameterValue(deviceType, parameter);
+            int parameter = item.Block.Arg3 + 32;
+            int DecelerationTimeBase = (int)BlockEditorManager.Instance.Params.GetParameterValue(assort, parameter);
             int targetSpeed = (int)GetActualSpeed(item);
-            int decelerationTimeScale = (int)BlockEditorManager.Instance.Params.GetParameterValue(60, 57);
+            int decelerationTimeScale = (int)BlockEditorManager.Instance.Params.GetParameterValue(assort, 57);
             int decelerationTimeModuleFactor = 3000;
             double timeScale;
             switch (decelerationTimeScale)
@@ -420,12 +418,11 @@ namespace BlockEditor2.ViewModel.Pages
 
             // Example: base 300, speed 1000, scale code 100 (10): 300 * 1000 * 10 / 3000 = 1000
             // ms.
-            return ((double)(DecelerationTimeBase * targetSpeed) * timeScale) / (double)decelerationTimeModuleFactor;
+            return (DecelerationTimeBase * targetSpeed) * timeScale / decelerationTimeModuleFactor;
         }
         private static string GetActualDecelerationTimeWarningString(BlockItem item)
         {
-            double iSpeed = GetActualDecelerationTime(item);
-            if (iSpeed.Equals(0))
+            if (GetActualDecelerationTime(item).Equals(0))
             { return Properties.Resources.MsgErrorZeroSetting; }
             else { return string.Empty; }
         }

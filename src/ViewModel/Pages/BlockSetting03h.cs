@@ -307,14 +307,14 @@ namespace BlockEditor2.ViewModel.Pages
 
         /// <summary>
         /// Turns the speed preset held in Arg1 into a displayed speed. Arg1 is used directly as the
-        /// parameter number on device type 60.
+        /// parameter number on assort 60.
         /// </summary>
         private static double GetActualSpeed(BlockItem item)
         {
-            int deviceType = 60;
+            int assort = 60;
             int parameter = item.Block.Arg1;
-            int targetSpeedBase = (int)BlockEditorManager.Instance.Params.GetParameterValue(deviceType, parameter);
-            int velocityScale = (int)BlockEditorManager.Instance.Params.GetParameterValue(60, 64);
+            int targetSpeedBase = (int)BlockEditorManager.Instance.Params.GetParameterValue(assort, parameter);
+            int velocityScale = (int)BlockEditorManager.Instance.Params.GetParameterValue(assort, 64);
             double velocityScaleTime;
             // Scale code 1 divides by ten. Code 0 and every other value leave the base unchanged.
             // Example: base 1234 with code 1 gives 123.4; with code 0 it gives 1234.
@@ -329,31 +329,30 @@ namespace BlockEditor2.ViewModel.Pages
                     velocityScaleTime = 1;
                     break;
             }
-            return (double)((double)targetSpeedBase * (double)velocityScaleTime);
+            return targetSpeedBase * velocityScaleTime;
         }
         private static string GetActualSpeedWarningString(BlockItem item)
         {
-            double iSpeed = GetActualSpeed(item);
             // The check needs an exact zero. A small nonzero result, such as 0.04 that displays as
             // "0", raises no warning.
-            if (iSpeed.Equals(0))
+            if (GetActualSpeed(item).Equals(0))
             { return Properties.Resources.MsgErrorZeroSetting; }
             else { return string.Empty; }
         }
 
         private static double GetActualAccelerationTime(BlockItem item)
         {
-            int deviceType = 60;
-            // Acceleration presets are read from parameter numbers 16 and up on device type 60, so
+            int assort = 60;
+            // Acceleration presets are read from parameter numbers 16 and up on assort 60, so
             // preset index n reads parameter n + 16.
-            int parameter = (int)item.Block.Arg2 + 16;
-            int AccelerationTimeBase = (int)BlockEditorManager.Instance.Params.GetParameterValue(deviceType, parameter);
+            int parameter = item.Block.Arg2 + 16;
+            int AccelerationTimeBase = (int)BlockEditorManager.Instance.Params.GetParameterValue(assort, parameter);
             // The speed is cut to a whole number before it is used here, so an actual speed below
             // 1 (for example 0.5) gives a time of exactly zero and raises the zero warning.
             int targetSpeed = (int)GetActualSpeed(item);
-            // Parameter 64 of device type 60 sets the speed scale, while parameters 56 and 57 set
+            // Parameter 64 of assort 60 sets the speed scale, while parameters 56 and 57 set
             // the acceleration and deceleration time scales.
-            int accelerationTimeScale = (int)BlockEditorManager.Instance.Params.GetParameterValue(60, 56);
+            int accelerationTimeScale = (int)BlockEditorManager.Instance.Params.GetParameterValue(assort, 56);
             int accelerationTimeModuleFactor = 3000;
             double timeScale;
             // Only the codes 1, 5, 10, 100 and 1000 change the scale. Code 0 and any other value
@@ -389,26 +388,25 @@ namespace BlockEditor2.ViewModel.Pages
             // The result grows with the target speed, so the same preset gives a longer time at a
             // higher speed. Example: base 500, target speed 123.4 cut to 123, scale code 5 (0.5):
             // 500 * 123 * 0.5 / 3000 = 10.25 ms.
-            return ((double)(AccelerationTimeBase * targetSpeed) * timeScale) / (double)accelerationTimeModuleFactor;
+            return (AccelerationTimeBase * targetSpeed) * timeScale / accelerationTimeModuleFactor;
         }
         private static string GetActualAccelerationTimeWarningString(BlockItem item)
         {
-            double iSpeed = GetActualAccelerationTime(item);
-            if (iSpeed.Equals(0))
+            if (GetActualAccelerationTime(item).Equals(0))
             { return Properties.Resources.MsgErrorZeroSetting; }
             else { return string.Empty; }
         }
 
         private static double GetActualDecelerationTime(BlockItem item)
         {
-            int deviceType = 60;
+            int assort = 60;
             // Deceleration presets start at parameter 32, so preset index n reads parameter n +
             // 32. Otherwise the calculation is the same as for acceleration and uses its own scale
             // parameter, 57.
-            int parameter = (int)item.Block.Arg3 + 32;
-            int DecelerationTimeBase = (int)BlockEditorManager.Instance.Params.GetParameterValue(deviceType, parameter);
+            int parameter = item.Block.Arg3 + 32;
+            int DecelerationTimeBase = (int)BlockEditorManager.Instance.Params.GetParameterValue(assort, parameter);
             int targetSpeed = (int)GetActualSpeed(item);
-            int decelerationTimeScale = (int)BlockEditorManager.Instance.Params.GetParameterValue(60, 57);
+            int decelerationTimeScale = (int)BlockEditorManager.Instance.Params.GetParameterValue(assort, 57);
             int decelerationTimeModuleFactor = 3000;
             double timeScale;
             switch (decelerationTimeScale)
@@ -441,12 +439,11 @@ namespace BlockEditor2.ViewModel.Pages
 
             // Example: base 300, speed 1000, scale code 100 (10): 300 * 1000 * 10 / 3000 = 1000
             // ms.
-            return ((double)(DecelerationTimeBase * targetSpeed) * timeScale) / (double)decelerationTimeModuleFactor;
+            return (DecelerationTimeBase * targetSpeed) * timeScale / decelerationTimeModuleFactor;
         }
         private static string GetActualDecelerationTimeWarningString(BlockItem item)
         {
-            double iSpeed = GetActualDecelerationTime(item);
-            if (iSpeed.Equals(0))
+            if (GetActualDecelerationTime(item).Equals(0))
             { return Properties.Resources.MsgErrorZeroSetting; }
             else { return string.Empty; }
         }

@@ -170,22 +170,22 @@ namespace BlockEditor2.ViewModel.Pages
         /// </summary>
         private static double GetActualSpeed(BlockItem item)
         {
-            int ParamNo = 60;
+            int assort = 60;
             int index = item.Block.Arg1;
-            var t_value = (int)BlockEditorManager.Instance.Params.GetParameterValue(ParamNo, index);
-            var resolution = (int)BlockEditorManager.Instance.Params.GetParameterValue(60, 64);
+            var speedBase = (int)BlockEditorManager.Instance.Params.GetParameterValue(assort, index);
+            var resolution = (int)BlockEditorManager.Instance.Params.GetParameterValue(assort, 64);
 
-            double ResolutionifON=1 ;
+            double resolutionScale=1 ;
             // A flag of 1 means tenths, so a raw value of 250 becomes 25.0. Any other flag leaves
             // the value unscaled.
             switch (resolution)
             {
                 case 1: //解析度0.1
-                    ResolutionifON = 0.1; break;
+                    resolutionScale = 0.1; break;
                 default:
-                    ResolutionifON = 1; break;
+                    resolutionScale = 1; break;
             }
-            return   t_value * ResolutionifON;
+            return   speedBase * resolutionScale;
         }
         private static string GetActualSpeedWarningString(BlockItem item)
         {

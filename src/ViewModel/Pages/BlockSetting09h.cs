@@ -139,13 +139,13 @@ namespace BlockEditor2.ViewModel.Pages
         /// </summary>
         public static bool GetWarning(BlockItem item)
         {
-            var JumpBlocks = BlockEditorManager.Instance.Params.Blocks;
-            var Now = item.Block.Arg2_4;
+            var blocks = BlockEditorManager.Instance.Params.Blocks;
+            var target = item.Block.Arg2_4;
             // Flags the same targets as GetWarningString: outside the list or unsupported too.
             var supportBlocks = BlockItem.SupportedBlocks[BlockEditorManager.Instance.BlockVersion];
-            if (Now >= JumpBlocks.Count || !supportBlocks.Any(b => JumpBlocks[Now].Code == (byte)b))
+            if (target >= blocks.Count || !supportBlocks.Any(b => blocks[target].Code == (byte)b))
                 return true;
-            switch (JumpBlocks[Now].Code)
+            switch (blocks[target].Code)
             {                             
                 case (byte)BlockItem.BlockFunctionTypes.Empty:
                 case (byte)BlockItem.BlockFunctionTypes.Block72h:
@@ -159,19 +159,19 @@ namespace BlockEditor2.ViewModel.Pages
         }
         public static string GetWarningString(BlockItem item)
         {
-            var JumpBlocks = BlockEditorManager.Instance.Params.Blocks;
-            var Now = item.Block.Arg2_4;
+            var blocks = BlockEditorManager.Instance.Params.Blocks;
+            var target = item.Block.Arg2_4;
             // Supported kinds depend on the editor's current block version. A target the version
             // does not support is flagged before the kind check runs.
             var supportBlocks = BlockItem.SupportedBlocks[BlockEditorManager.Instance.BlockVersion];
-            if (Now >= JumpBlocks.Count || !supportBlocks.Any(b => JumpBlocks[Now].Code == (byte)b))
+            if (target >= blocks.Count || !supportBlocks.Any(b => blocks[target].Code == (byte)b))
             {
                 //如果區塊不在允許區塊內
                 return Resources.MsgErrorJumpBlockInvalid;
             }
             // These kinds return the same invalid-jump message as an unsupported block, so the
             // page cannot tell the two cases apart.
-            switch (JumpBlocks[Now].Code)
+            switch (blocks[target].Code)
             {                             
                 case (byte)BlockItem.BlockFunctionTypes.Empty:
                 case (byte)BlockItem.BlockFunctionTypes.Block72h:
