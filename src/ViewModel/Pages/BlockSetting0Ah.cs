@@ -134,7 +134,7 @@ namespace BlockEditor2.ViewModel.Pages
                 this.currentItem.Block.Arg1 = (byte)value;
                 switch (this.currentItem.Block.Arg1)
                 {
-                    case 7:
+                    case (byte)CompareTargets.InputSignal:
                         this.CompareOperatorComboEnabled = false;
                         this.CompareTargetInputEnabled = true;
                         this.CompareTargetInputHeight = 30;
@@ -144,7 +144,7 @@ namespace BlockEditor2.ViewModel.Pages
                         // Input and output targets do not use the operator combo. The operator is
                         // forced to code 10 so that the stored block stays consistent while the
                         // combo is disabled.
-                        this.currentItem.Block.Code = 10;
+                        this.currentItem.Block.Code = (byte)CompareOperators.Equal;
                         // Arg7 is cleared and every input bit field is reset to NoCompere, so
                         // signals or a value chosen for an earlier target do not carry over.
                         this.currentItem.Block.Arg7 = 0;
@@ -181,14 +181,14 @@ namespace BlockEditor2.ViewModel.Pages
 
                         break;
 
-                    case 8:
+                    case (byte)CompareTargets.OutputSignal:
                         this.CompareOperatorComboEnabled = false;
                         this.CompareTargetOutputEnabled = true;
                         this.CompareTargetInputHeight = 0;
                         this.CompareTargetOutputHeight = 30;
                         this.CompareTargetOtherHeight = 0;
 
-                        this.currentItem.Block.Code = 10;
+                        this.currentItem.Block.Code = (byte)CompareOperators.Equal;
                         // Arg7 is cleared and the output bit fields backing the nine output
                         // properties are reset, so no input bit or value is left behind.
                         this.currentItem.Block.Arg7 = 0;
@@ -704,7 +704,7 @@ namespace BlockEditor2.ViewModel.Pages
         /// </summary>
         public static bool CanGoNext(BlockItem item)
         {
-            if (item.Block.Arg5_L == 1)
+            if (item.Block.Arg5_L == (byte)ConditionTypes.WaitTrue)
             {
                 return false;
             }
@@ -724,11 +724,11 @@ namespace BlockEditor2.ViewModel.Pages
             // Arg2_4 indexes the parameter block list; a target outside that list is invalid.
             var jump = item.Block.Arg2_4;
 
-            var type = BlockItem.SupportedBlocks[BlockEditorManager.Instance.BlockVersion];
+            var supportedBlocks = BlockItem.SupportedBlocks[BlockEditorManager.Instance.BlockVersion];
             // The target block's code must be one of the codes supported for the current block
             // version. Any other code is reported before the explicit exclusions below are
             // checked.
-            if (jump >= blocks.Count || !type.Any(b => blocks[jump].Code == (byte)b))
+            if (jump >= blocks.Count || !supportedBlocks.Any(b => blocks[jump].Code == (byte)b))
             {
                 return Resources.MsgErrorJumpBlockInvalid;
             }
@@ -737,10 +737,10 @@ namespace BlockEditor2.ViewModel.Pages
             // list.
             switch (blocks[jump].Code)
             {
-                case 0x00:
-                case 0x72:
-                case 0x73:
-                case 0x76:
+                case (byte)BlockItem.BlockFunctionTypes.Empty:
+                case (byte)BlockItem.BlockFunctionTypes.Block72h:
+                case (byte)BlockItem.BlockFunctionTypes.Block73h:
+                case (byte)BlockItem.BlockFunctionTypes.Block76h:
                     return Resources.MsgErrorJumpBlockInvalid;
 
                 default:
@@ -756,7 +756,7 @@ namespace BlockEditor2.ViewModel.Pages
         /// </summary>
         public static string GetConditionString(BlockItem item)
         {
-            var actual = EnumDisplayNameAttribute.GetLabel((CompareTargets)item.Block.Arg1);
+            var targetLabel = EnumDisplayNameAttribute.GetLabel((CompareTargets)item.Block.Arg1);
             var result = string.Empty;
             var comparison = EnumDisplayNameAttribute.GetLabel((CompareOperators)item.Block.Code);
 
@@ -764,7 +764,7 @@ namespace BlockEditor2.ViewModel.Pages
             {
                 case CompareTargets.InputSignal:
                 case CompareTargets.OutputSignal:
-                    return "(IF " + actual + " ... )";
+                    return "(IF " + targetLabel + " ... )";
 
                 default:
                     break;
@@ -773,7 +773,7 @@ namespace BlockEditor2.ViewModel.Pages
             // The value text already includes its unit, for example "(IF <target> <op> 5 V)".
             result = GetActualCompareValue(item);
 
-            return "(IF " + actual + " " + comparison + " " + result + ")";
+            return "(IF " + targetLabel + " " + comparison + " " + result + ")";
         }
 
         public static string GetActualCompareValue(BlockItem item)
@@ -814,7 +814,7 @@ namespace BlockEditor2.ViewModel.Pages
                     var calculate = value * ((double)ADUnit / adUnit);
                     // The count is scaled so that ADUnit counts equal 10. For example, 13944 * 10
                     // / 27888 = 5, rounded to four places with midpoints going away from zero.
-                    var result = Math.Round(calculate * 10d / (double)ADUnit, 4, MidpointRounding.AwayFromZero);
+                    var result = Math.Round(calculate * 10d / ADUnit, 4, MidpointRounding.AwayFromZero);
                     return result.ToString("#,0.##") + " " + Resources.VoltUnit;
 
                 // Targets with no unit defined here produce an empty string instead of a value.
@@ -861,8 +861,7 @@ namespace BlockEditor2.ViewModel.Pages
         /// </summary>
         public static bool GetWarning(BlockItem item)
         {
-            var result = GetWarningString(item);
-            return result != string.Empty;
+            return GetWarningString(item) != string.Empty;
         }
 
         /// <summary>
@@ -874,10 +873,10 @@ namespace BlockEditor2.ViewModel.Pages
             this.currentItem = selected;
             switch (this.currentItem.Block.Arg1)
             {
-                case 7:
+                case (byte)CompareTargets.InputSignal:
                     // This write bypasses UndoManager, so loading an input-target block silently
                     // normalizes its operator.
-                    this.currentItem.Block.Code = 10;
+                    this.currentItem.Block.Code = (byte)CompareOperators.Equal;
 
                     this.CompareOperatorComboEnabled = false;
                     this.CompareTargetInputEnabled = true;
@@ -886,8 +885,8 @@ namespace BlockEditor2.ViewModel.Pages
                     this.CompareTargetOtherHeight = 0;
                     break;
 
-                case 8:
-                    this.currentItem.Block.Code = 10;
+                case (byte)CompareTargets.OutputSignal:
+                    this.currentItem.Block.Code = (byte)CompareOperators.Equal;
 
                     this.CompareOperatorComboEnabled = false;
                     this.CompareTargetOutputEnabled = true;

@@ -96,7 +96,7 @@ namespace BlockEditor2.ViewModel.Pages
 
         public List<PressureTimes> PressureTimeItems
         {
-            get => (from a in ((PressureTimes[])Enum.GetValues(typeof(PressureTimes))).Cast<PressureTimes>() select a).ToList();
+            get => Enum.GetValues(typeof(PressureTimes)).Cast<PressureTimes>().ToList();
         }
 
         public PressureTimes PressureTime
@@ -120,7 +120,7 @@ namespace BlockEditor2.ViewModel.Pages
             }
         }
 
-        public List<DepressureTimes> DepressureTimeItems { get => (from a in ((DepressureTimes[])Enum.GetValues(typeof(DepressureTimes))).Cast<DepressureTimes>() select a).ToList(); }
+        public List<DepressureTimes> DepressureTimeItems { get => Enum.GetValues(typeof(DepressureTimes)).Cast<DepressureTimes>().ToList(); }
 
         public DepressureTimes DepressureTime
         {

@@ -41,7 +41,7 @@ namespace BlockEditor2.ViewModel.Pages
         /// <summary>
         /// Every RunTypes value is offered here, unlike the single-choice list on the 60h page.
         /// </summary>
-        public List<RunTypes> RunTypeItems { get => (from a in ((RunTypes[])Enum.GetValues(typeof(RunTypes))).Cast<RunTypes>() select a).ToList(); }
+        public List<RunTypes> RunTypeItems { get => Enum.GetValues(typeof(RunTypes)).Cast<RunTypes>().ToList(); }
 
         public RunTypes RunType
         {

@@ -66,13 +66,13 @@ namespace BlockEditor2.ViewModel.Pages
         {
             // Arg6 is used as an index into the block list; it must be within BlockItems or the
             // getter throws.
-            get { return this.BlockItems[(int)this.currentItem.Block.Arg6]; }
+            get { return this.BlockItems[this.currentItem.Block.Arg6]; }
             set
             {
                 // A name not in the list, such as null while the list refreshes, changes nothing.
                 if (!this.BlockItems.Contains(value)) return;
                 UndoManager.Instance.Do(this.currentItem);
-                this.currentItem.Block.Arg6 = (byte)Convert.ToUInt16(this.BlockItems.IndexOf(value));
+                this.currentItem.Block.Arg6 = (byte)this.BlockItems.IndexOf(value);
                 this.currentItem.ParameterChanged();
 
                 // FirstBlock changes the start of the watched range, so the overflow/invalid
@@ -83,7 +83,7 @@ namespace BlockEditor2.ViewModel.Pages
         }
         public List<BlockCountsTo8> BlockCountTo8Items
         {
-            get => (from a in ((BlockCountsTo8[])Enum.GetValues(typeof(BlockCountsTo8))).Cast<BlockCountsTo8>() select a).ToList();
+            get => Enum.GetValues(typeof(BlockCountsTo8)).Cast<BlockCountsTo8>().ToList();
         }
 
         public BlockCountsTo8 BlockCountTo8
@@ -111,12 +111,12 @@ namespace BlockEditor2.ViewModel.Pages
         {
             get
             {
-                return Convert.ToInt32(this.currentItem.Block.Arg7_Byte1);
+                return this.currentItem.Block.Arg7_Byte1;
             }
             set
             {
                 // 変更なければ処理しない
-                if (this.currentItem.Block.Arg7_Byte1 == (byte)Convert.ToInt32(value))
+                if (this.currentItem.Block.Arg7_Byte1 == (byte)value)
                     return;
 
                 UndoManager.Instance.Do(this.currentItem);
@@ -143,7 +143,7 @@ namespace BlockEditor2.ViewModel.Pages
 
         public List<TimeUints> TimeUintItems
         {
-            get => (from a in ((TimeUints[])Enum.GetValues(typeof(TimeUints))).Cast<TimeUints>() select a).ToList();
+            get => Enum.GetValues(typeof(TimeUints)).Cast<TimeUints>().ToList();
 
         }
         public TimeUints TimeUint
@@ -160,13 +160,13 @@ namespace BlockEditor2.ViewModel.Pages
 
         public string JumpTo
         {
-            get { return this.BlockItems[(int)this.currentItem.Block.Arg7_Byte2]; }
+            get { return this.BlockItems[this.currentItem.Block.Arg7_Byte2]; }
             set
             {
                 // A name not in the list, such as null while the list refreshes, changes nothing.
                 if (!this.BlockItems.Contains(value)) return;
                 UndoManager.Instance.Do(this.currentItem);
-                this.currentItem.Block.Arg7_Byte2 = (byte)Convert.ToUInt16(this.BlockItems.IndexOf(value));
+                this.currentItem.Block.Arg7_Byte2 = (byte)this.BlockItems.IndexOf(value);
                 this.currentItem.ParameterChanged();
 
                 OnPropertyChanged(() => this.JumpTo);
@@ -223,9 +223,9 @@ namespace BlockEditor2.ViewModel.Pages
             // Selects indices first through first+count-1; a count of zero selects nothing, so no
             // invalid warning can follow.
             var selected = blocks.Where((v, i) => first <= i && i < first + count);
-            // Codes 10, 11, 12 and 113 may not sit inside the watched range.
-            bool isInvalid = selected.Any(v => (10 <= v.Code && v.Code <= 12) ||
-                                          v.Code == 113);
+            // Blocks 0Ah to 0Ch and 71h may not sit inside the watched range.
+            bool isInvalid = selected.Any(v => ((byte)BlockItem.BlockFunctionTypes.Block0Ah <= v.Code && v.Code <= (byte)BlockItem.BlockFunctionTypes.Block0Ch) ||
+                                          v.Code == (byte)BlockItem.BlockFunctionTypes.Block71h);
             if (isInvalid)
                 return Properties.Resources.MsgErrorWatchBlockInvalid;
 
@@ -239,17 +239,17 @@ namespace BlockEditor2.ViewModel.Pages
         {
             List<Block> blocks = BlockEditorManager.Instance.Params.Blocks;
             byte jump = item.Block.Arg7_Byte2;
-            var block_versions = BlockItem.SupportedBlocks[BlockEditorManager.Instance.BlockVersion];
+            var supportedBlocks = BlockItem.SupportedBlocks[BlockEditorManager.Instance.BlockVersion];
             // A jump index at or past blocks.Count is reported like an unsupported target.
-            if (jump >= blocks.Count || !block_versions.Any(b => blocks[jump].Code == (byte)b))
+            if (jump >= blocks.Count || !supportedBlocks.Any(b => blocks[jump].Code == (byte)b))
                 return Properties.Resources.MsgErrorJumpBlockInvalid;
             switch (blocks[jump].Code)
             {
                 // 下記のブロックにジャンプしてはいけない
-                case 0:
-                case 114:
-                case 115:
-                case 118:
+                case (byte)BlockItem.BlockFunctionTypes.Empty:
+                case (byte)BlockItem.BlockFunctionTypes.Block72h:
+                case (byte)BlockItem.BlockFunctionTypes.Block73h:
+                case (byte)BlockItem.BlockFunctionTypes.Block76h:
                     return Properties.Resources.MsgErrorJumpBlockInvalid;
 
             }

@@ -62,8 +62,7 @@ namespace BlockEditor2.ViewModel.Pages
             set
             {
                 // An unchanged value returns before the undo snapshot is taken.
-                ConditionTypes Value = (ConditionTypes)currentItem.Block.Arg5_L;
-                if (Value == value)
+                if ((ConditionTypes)currentItem.Block.Arg5_L == value)
                 {
                     return;
                 }
@@ -100,7 +99,7 @@ namespace BlockEditor2.ViewModel.Pages
                 // A name not in the list, such as null while the list refreshes, changes nothing.
                 if (!BlockItems.Contains(value)) return;
                 UndoManager.Instance.Do(currentItem);
-                currentItem.Block.Arg6 = (byte)Convert.ToUInt16(BlockItems.IndexOf(value));
+                currentItem.Block.Arg6 = (byte)BlockItems.IndexOf(value);
                 currentItem.ParameterChanged();
                 OnPropertyChanged(() => FirstBlock);
                 OnPropertyChanged(() => BlockCountError);
@@ -130,16 +129,16 @@ namespace BlockEditor2.ViewModel.Pages
         }
         public int TimeValue
         {
-            get { return Convert.ToInt32(currentItem.Block.Arg7_Byte0); }
+            get { return currentItem.Block.Arg7_Byte0; }
             set
             {
                 // Only writes and records undo when the stored byte would change; values above 255
                 // are truncated.
-                if (currentItem.Block.Arg7_Byte0 != (byte)Convert.ToInt32(value))
+                if (currentItem.Block.Arg7_Byte0 != (byte)value)
                 {
 
                     UndoManager.Instance.Do(currentItem);
-                    currentItem.Block.Arg7_Byte0 = (byte)Convert.ToInt32(value);
+                    currentItem.Block.Arg7_Byte0 = (byte)value;
                     OnPropertyChanged(() => TimeValue);
                     OnPropertyChanged(() => ActualTimeValue);
                 }
@@ -152,9 +151,9 @@ namespace BlockEditor2.ViewModel.Pages
             {
                 // The unit's multiplier is parameter 60 plus the unit enum value, with 0 treated
                 // as 1.
-                int w = (int)BlockEditorManager.Instance.Params.GetParameterValue(60, 60 + (int)(TimeUint));
-                w = w == 0 ? 1 : w;
-                return (TimeValue * w).ToString() + " " + Resources.MillisecondUnit;
+                int timebaseValue = (int)BlockEditorManager.Instance.Params.GetParameterValue(60, 60 + (int)(TimeUint));
+                timebaseValue = timebaseValue == 0 ? 1 : timebaseValue;
+                return (TimeValue * timebaseValue).ToString() + " " + Resources.MillisecondUnit;
             }
         }
         public string TimeValueInformation
@@ -220,11 +219,11 @@ namespace BlockEditor2.ViewModel.Pages
 
         public static string GetConditionString(BlockItem item)
         {
-            string jjj1 = BlockItemsSelections.Instance.Blocks[item.Block.Arg6];
-            string jjj2 = item.Block.Arg6 + item.Block.Arg1 - 1 < BlockItemsSelections.Instance.Blocks.Count
+            string firstBlockName = BlockItemsSelections.Instance.Blocks[item.Block.Arg6];
+            string lastBlockName = item.Block.Arg6 + item.Block.Arg1 - 1 < BlockItemsSelections.Instance.Blocks.Count
                         ? BlockItemsSelections.Instance.Blocks[item.Block.Arg6 + item.Block.Arg1 - 1]
                         : string.Format("{0} : {1}", item.Block.Arg6 + item.Block.Arg1 - 1, Resources.BlockItemNameInvalid);
-            return "(IF " + jjj1 + " to " + jjj2 + ")";
+            return "(IF " + firstBlockName + " to " + lastBlockName + ")";
         }
         public static string GetParam1(BlockItem item)
         {
@@ -291,7 +290,7 @@ namespace BlockEditor2.ViewModel.Pages
             // The direct range may only hold 0x72 and 0x73 blocks.
             foreach (var b in blocks.Where((v, i) => first <= i && i < first + count))
             {
-                if (b.Code == 0x73 || b.Code == 0x72)
+                if (b.Code == (byte)BlockItem.BlockFunctionTypes.Block73h || b.Code == (byte)BlockItem.BlockFunctionTypes.Block72h)
                 {
                     continue;
                 }
@@ -315,19 +314,19 @@ namespace BlockEditor2.ViewModel.Pages
                 {
                     return -1;
                 }
-                var ar = blocks.Where((v, i) => f <= i && i < f + c);
-                var rlt = 0;
-                foreach (var b in ar)
+                var range = blocks.Where((v, i) => f <= i && i < f + c);
+                var result = 0;
+                foreach (var b in range)
                 {
-                    if (b.Code == 0x73)
+                    if (b.Code == (byte)BlockItem.BlockFunctionTypes.Block73h)
                     {
                         count73h++;
                     }
-                    else if (b.Code == 0x72)
+                    else if (b.Code == (byte)BlockItem.BlockFunctionTypes.Block72h)
                     {
                         count72h++;
-                        rlt = validate(b);
-                        if (rlt == 0)
+                        result = validate(b);
+                        if (result == 0)
                         {
                             continue;
                         }
@@ -335,7 +334,7 @@ namespace BlockEditor2.ViewModel.Pages
                     }
                     else
                     {
-                        rlt = -1;
+                        result = -1;
                         break;
                     }
                 }
@@ -344,7 +343,7 @@ namespace BlockEditor2.ViewModel.Pages
                 {
                     return -3;
                 }
-                return rlt;
+                return result;
             };
             var error = validate(item.Block);
             switch (error)
@@ -368,9 +367,9 @@ namespace BlockEditor2.ViewModel.Pages
         {
             List<Block> blocks = BlockEditorManager.Instance.Params.Blocks;
             var jump = item.Block.Arg2_4;
-            var bs = BlockItem.SupportedBlocks[BlockEditorManager.Instance.BlockVersion];
+            var supportedBlocks = BlockItem.SupportedBlocks[BlockEditorManager.Instance.BlockVersion];
             // A target outside the block list is reported like an unsupported one.
-            if (jump >= blocks.Count || !bs.Any(b => blocks[jump].Code == (byte)b))
+            if (jump >= blocks.Count || !supportedBlocks.Any(b => blocks[jump].Code == (byte)b))
             {
                 return Resources.MsgErrorJumpBlockInvalid;
             }
@@ -378,10 +377,10 @@ namespace BlockEditor2.ViewModel.Pages
             // invalid, even when that code is supported.
             switch (blocks[jump].Code)
             {
-                case 0x00:
-                case 0x72:
-                case 0x73:
-                case 0x76:
+                case (byte)BlockItem.BlockFunctionTypes.Empty:
+                case (byte)BlockItem.BlockFunctionTypes.Block72h:
+                case (byte)BlockItem.BlockFunctionTypes.Block73h:
+                case (byte)BlockItem.BlockFunctionTypes.Block76h:
                     return Resources.MsgErrorJumpBlockInvalid;
             }
             return string.Empty;

@@ -103,7 +103,7 @@ namespace BlockEditor2.ViewModel.Pages
                 // A name not in the list, such as null while the list refreshes, changes nothing.
                 if (!BlockItems.Contains(value)) return;
                 UndoManager.Instance.Do(currentItem);
-                currentItem.Block.Arg6 = (byte)Convert.ToUInt16(BlockItems.IndexOf(value));
+                currentItem.Block.Arg6 = (byte)BlockItems.IndexOf(value);
                 currentItem.ParameterChanged();
                 OnPropertyChanged(() => FirstBlock);
                 // Changing the start of the range can make the range run past the end or cover
@@ -142,17 +142,17 @@ namespace BlockEditor2.ViewModel.Pages
 
         public int TimeValueTRUE
         {
-            get { return Convert.ToInt32(currentItem.Block.Arg7_Byte0); }
+            get { return currentItem.Block.Arg7_Byte0; }
             set
             {
                 // Skips the undo snapshot when the stored byte would not change, so repeated
                 // binding writes add no undo entries.
-                if (currentItem.Block.Arg7_Byte0 != (byte)Convert.ToInt32(value))
+                if (currentItem.Block.Arg7_Byte0 != (byte)value)
                 {
 
                     UndoManager.Instance.Do(currentItem);
                     // The value is truncated to a byte; for example 300 is stored as 44.
-                    currentItem.Block.Arg7_Byte0 = (byte)Convert.ToInt32(value);
+                    currentItem.Block.Arg7_Byte0 = (byte)value;
                     OnPropertyChanged(() => TimeValueTRUE);
                     OnPropertyChanged(() => ActualTimeValueTRUE);
                 }
@@ -181,11 +181,11 @@ namespace BlockEditor2.ViewModel.Pages
             {
                 // The multiplier for the chosen unit comes from parameter 60 plus the unit's enum
                 // value.
-                int w = (int)BlockEditorManager.Instance.Params.GetParameterValue(60, 60 + (int)(TimeUintTRUE));
+                int timebaseValue = (int)BlockEditorManager.Instance.Params.GetParameterValue(60, 60 + (int)(TimeUintTRUE));
                 // A zero multiplier is treated as 1 so the shown time never collapses to 0; for
                 // example value 5 with multiplier 0 shows 5.
-                w = w == 0 ? 1 : w;
-                return (TimeValueTRUE * w).ToString() + " " + Resources.MillisecondUnit;
+                timebaseValue = timebaseValue == 0 ? 1 : timebaseValue;
+                return (TimeValueTRUE * timebaseValue).ToString() + " " + Resources.MillisecondUnit;
             }
         }
 
@@ -195,15 +195,15 @@ namespace BlockEditor2.ViewModel.Pages
         public static string GetConditionString(BlockItem item)
         {
             string negative;
-            string jjj1 = BlockItemsSelections.Instance.Blocks[item.Block.Arg6];
+            string firstBlockName = BlockItemsSelections.Instance.Blocks[item.Block.Arg6];
             // Last watched block is Arg6 + Arg1 - 1; for example first 3 and count 4 gives block
             // 6. A last index beyond the name list is shown as a number with an invalid marker
             // instead of throwing.
-            string jjj2 = item.Block.Arg6 + item.Block.Arg1 - 1 < BlockItemsSelections.Instance.Blocks.Count
+            string lastBlockName = item.Block.Arg6 + item.Block.Arg1 - 1 < BlockItemsSelections.Instance.Blocks.Count
                         ? BlockItemsSelections.Instance.Blocks[item.Block.Arg6 + item.Block.Arg1 - 1]
                         : string.Format("{0} : {1}", item.Block.Arg6 + item.Block.Arg1 - 1, Resources.BlockItemNameInvalid);
             // Any nonzero Arg5_L adds the negation text.
-            if (item.Block.Arg5_L == 0)
+            if (item.Block.Arg5_L == (byte)SelfLosicals.KEEP)
             {
                 negative = string.Empty;
             }
@@ -211,7 +211,7 @@ namespace BlockEditor2.ViewModel.Pages
             {
                 negative = Resources.ParamConditionsNot;
             }
-            return Resources.ParamConditionsIf + negative + jjj1 + Resources.ParamConditionsTo + jjj2 + Resources.ParamConditionsEnd;
+            return Resources.ParamConditionsIf + negative + firstBlockName + Resources.ParamConditionsTo + lastBlockName + Resources.ParamConditionsEnd;
         }
         public static string GetParam1(BlockItem item)
         {
@@ -262,9 +262,9 @@ namespace BlockEditor2.ViewModel.Pages
             Block preBlock = BlockEditorManager.Instance.Params.Blocks[item.Block.Index - 1];
             // AND/OR only applies when the previous block is a 0x72, 0x73 or 0x76 block; otherwise
             // the setting is ignored in the text.
-            if (preBlock.Code == 0x72 || preBlock.Code == 0x73 || preBlock.Code == 0x76)
+            if (preBlock.Code == (byte)BlockItem.BlockFunctionTypes.Block72h || preBlock.Code == (byte)BlockItem.BlockFunctionTypes.Block73h || preBlock.Code == (byte)BlockItem.BlockFunctionTypes.Block76h)
             {
-                if (item.Block.Arg5_H == 0)
+                if (item.Block.Arg5_H == (byte)PreviousLosicalOperations.AND)
                 {
                     return Resources.PreviousLosicalOperationAND;
                 }
@@ -304,31 +304,31 @@ namespace BlockEditor2.ViewModel.Pages
                 {
                     return -1;
                 }
-                var ar = blocks.Where((v, i) => f <= i && i < f + c);
-                var rlt = 0;
-                foreach (var b in ar)
+                var range = blocks.Where((v, i) => f <= i && i < f + c);
+                var result = 0;
+                foreach (var b in range)
                 {
                     // Plain 0x73 condition blocks are allowed inside the range.
-                    if (b.Code == 0x73)
+                    if (b.Code == (byte)BlockItem.BlockFunctionTypes.Block73h)
                     {
                         continue;
                     }
                     // A nested 0x72 block is checked against its own range; the first non-zero
                     // result stops the scan.
-                    if (b.Code == 0x72)
+                    if (b.Code == (byte)BlockItem.BlockFunctionTypes.Block72h)
                     {
-                        rlt = validate(b, lv + 1);
-                        if (rlt == 0)
+                        result = validate(b, lv + 1);
+                        if (result == 0)
                         {
                             continue;
                         }
                         break;
                     }
                     // Any other block code in the range makes the range invalid.
-                    rlt = -1;
+                    result = -1;
                     break;
                 }
-                return rlt;
+                return result;
             };
             var error = validate(item.Block, 0);
             switch (error)
