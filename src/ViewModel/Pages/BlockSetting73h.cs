@@ -188,7 +188,7 @@ namespace BlockEditor2.ViewModel.Pages
                     // Arg1 value 7 is handled as the input-signal target and 8 as the
                     // output-signal target. For these two targets the operator is fixed and its
                     // combo box is disabled.
-                    case 7:
+                    case (byte)CompareTargets.InputSignal:
                         {
                             this.CompareOperator = CompareOperators73h.Equal;
                             this.CompareOperatorComboEnabled = false;
@@ -216,7 +216,7 @@ namespace BlockEditor2.ViewModel.Pages
                             break;
                         }
 
-                    case 8:
+                    case (byte)CompareTargets.OutputSignal:
                         {
                             this.CompareOperator = CompareOperators73h.Equal;
                             this.CompareOperatorComboEnabled = false;
@@ -892,10 +892,10 @@ namespace BlockEditor2.ViewModel.Pages
             Block b = BlockEditorManager.Instance.Params.Blocks[item.Block.Index - 1];
             // The connective is shown only when the preceding block has code 0x72, 0x73 or 0x76.
             // After any other block code it returns empty.
-            if (b.Code == 0x72 || b.Code == 0x73 || b.Code == 0x76)
+            if (b.Code == (int)BlockItem.BlockFunctionTypes.Block72h || b.Code == (int)BlockItem.BlockFunctionTypes.Block73h || b.Code == (int)BlockItem.BlockFunctionTypes.Block76h)
             {
                 // Arg5_H = 0 displays as AND; any other value displays as OR.
-                if (item.Block.Arg5_H == 0)
+                if (item.Block.Arg5_H == (byte)PreviousLosicalOperations.AND)
                 {
                     return Resources.PreviousLosicalOperationAND;
                 }
@@ -916,18 +916,18 @@ namespace BlockEditor2.ViewModel.Pages
             string w_Targets = EnumDisplayNameAttribute.GetLabel((CompareTargets)item.Block.Arg1);
             string w_Conditions;
             string w_CompareOperator = EnumDisplayNameAttribute.GetLabel((CompareOperators73h)item.Block.Arg2);
-            string w_self_loicals;
+            string w_self_logicals;
             // Arg5_L = 0 keeps the block's own condition, so no prefix is added. Any non-zero
             // value adds the negation text.
-            if (item.Block.Arg5_L == 0)
+            if (item.Block.Arg5_L == (byte)SelfLosicals.KEEP)
             {
                 // 自己のブロック条件を保持する
-                w_self_loicals = string.Empty;
+                w_self_logicals = string.Empty;
             }
             else
             {
                 // 自己のブロック条件を反転する
-                w_self_loicals = Resources.ParamConditionsNot;
+                w_self_logicals = Resources.ParamConditionsNot;
             }
 
             // Signal targets have no single compare value, so the condition shows only the target
@@ -937,13 +937,13 @@ namespace BlockEditor2.ViewModel.Pages
                 case CompareTargets.InputSignal:
                 case CompareTargets.OutputSignal:
                     {
-                        return Resources.ParamConditionsIf + w_self_loicals + w_Targets + " ... )";
+                        return Resources.ParamConditionsIf + w_self_logicals + w_Targets + " ... )";
                     }
 
                 default:
                     {
                         w_Conditions = GetActualCompareValue(item);
-                        return Resources.ParamConditionsIf + w_self_loicals + w_Targets + Resources.BlankStr + w_CompareOperator + Resources.BlankStr + w_Conditions + Resources.ParamConditionsEnd;
+                        return Resources.ParamConditionsIf + w_self_logicals + w_Targets + Resources.BlankStr + w_CompareOperator + Resources.BlankStr + w_Conditions + Resources.ParamConditionsEnd;
                     }
             }
         }
@@ -1010,7 +1010,7 @@ namespace BlockEditor2.ViewModel.Pages
                         // The middle factor is ADUnit over the divisor, kept as a fraction. For
                         // example, with the divisor equal to ADUnit and arg7 = 27888, this gives
                         // 27888 * 1 * 10 / 27888 = 10, which displays as "10".
-                        adToPressureValue = Math.Round((Int64)arg7 * ((double)ADUnit / adDenominator) * 10d / ADUnit, 4, MidpointRounding.AwayFromZero);
+                        adToPressureValue = Math.Round(arg7 * ((double)ADUnit / adDenominator) * 10d / ADUnit, 4, MidpointRounding.AwayFromZero);
                         return (adToPressureValue).ToString("#,0.##") +
                             " " + Resources.VoltUnit;
                     }
@@ -1094,7 +1094,7 @@ namespace BlockEditor2.ViewModel.Pages
             // Otherwise, loading a block and editing it would give different layouts.
             switch (this.currentItem.Block.Arg1)
             {
-                case 7:
+                case (byte)CompareTargets.InputSignal:
                     {
                         this.CompareOperator = CompareOperators73h.Equal;
                         this.CompareOperatorComboEnabled = false;
@@ -1105,7 +1105,7 @@ namespace BlockEditor2.ViewModel.Pages
                         this.CompareTargetOtherHeight = 0;
                         break;
                     }
-                case 8:
+                case (byte)CompareTargets.OutputSignal:
                     {
                         this.CompareOperator = CompareOperators73h.Equal;
                         this.CompareOperatorComboEnabled = false;

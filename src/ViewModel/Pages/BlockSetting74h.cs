@@ -164,9 +164,9 @@ namespace BlockEditor2.ViewModel.Pages
         /// Maps a monitor setting to its display text; a value with no matching case shows as
         /// empty.
         /// </summary>
-        public static string GetMonitorSettingsParam(MonitorSettings item)
+        public static string GetMonitorSettingsParam(MonitorSettings setting)
         {
-            switch (item)
+            switch (setting)
             {
                 case MonitorSettings.HOLD:
                     return Resources.MonitorStateHOLD;

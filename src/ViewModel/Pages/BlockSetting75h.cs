@@ -90,7 +90,7 @@ namespace BlockEditor2.ViewModel.Pages
                 // A name not in the list, such as null while the list refreshes, changes nothing.
                 if (!BlockItems.Contains(value)) return;
                 UndoManager.Instance.Do(currentItem);
-                currentItem.Block.Arg6 = (byte)Convert.ToUInt16(BlockItems.IndexOf(value));
+                currentItem.Block.Arg6 = (byte)BlockItems.IndexOf(value);
                 currentItem.ParameterChanged();
 
                 OnPropertyChanged(() => FirstBlock);
@@ -129,7 +129,7 @@ namespace BlockEditor2.ViewModel.Pages
         {
             get
             {
-                return Convert.ToInt32(currentItem.Block.Arg7_Byte0);
+                return currentItem.Block.Arg7_Byte0;
             }
             set
             {
@@ -161,9 +161,9 @@ namespace BlockEditor2.ViewModel.Pages
         {
             get
             {
-                int parm = (int)BlockEditorManager.Instance.Params.GetParameterValue(0x3C, 0x3C + (int)TimeUintTRUE);
-                parm = parm == 0 ? 1 : parm;
-                return (TimeValueTRUE * parm).ToString() + ' ' + Resources.MillisecondUnit;
+                int timebase = (int)BlockEditorManager.Instance.Params.GetParameterValue(0x3C, 0x3C + (int)TimeUintTRUE);
+                timebase = timebase == 0 ? 1 : timebase;
+                return (TimeValueTRUE * timebase).ToString() + ' ' + Resources.MillisecondUnit;
             }
         }
 
@@ -171,7 +171,7 @@ namespace BlockEditor2.ViewModel.Pages
         {
             get
             {
-                return Convert.ToInt32(currentItem.Block.Arg7_Byte1);
+                return currentItem.Block.Arg7_Byte1;
             }
             set
             {
@@ -202,9 +202,9 @@ namespace BlockEditor2.ViewModel.Pages
         {
             get
             {
-                int parm = (int)BlockEditorManager.Instance.Params.GetParameterValue(0x3C, 0x3C + (int)TimeUintFALSE);
-                parm = parm == 0 ? 1 : parm;
-                return (TimeValueFALSE * parm).ToString() + ' ' + Resources.MillisecondUnit;
+                int timebase = (int)BlockEditorManager.Instance.Params.GetParameterValue(0x3C, 0x3C + (int)TimeUintFALSE);
+                timebase = timebase == 0 ? 1 : timebase;
+                return (TimeValueFALSE * timebase).ToString() + ' ' + Resources.MillisecondUnit;
             }
         }
         public static string GetConditionString(BlockItem item)

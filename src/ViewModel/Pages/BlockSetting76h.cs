@@ -92,7 +92,7 @@ namespace BlockEditor2.ViewModel.Pages
                 // A name not in the list, such as null while the list refreshes, changes nothing.
                 if (!BlockItems.Contains(value)) return;
                 UndoManager.Instance.Do(currentItem);
-                currentItem.Block.Arg6 = (byte)Convert.ToUInt16(BlockItems.IndexOf(value));
+                currentItem.Block.Arg6 = (byte)BlockItems.IndexOf(value);
                 currentItem.ParameterChanged();
 
                 OnPropertyChanged(() => FirstBlock);
@@ -135,7 +135,7 @@ namespace BlockEditor2.ViewModel.Pages
         {
             get 
             {
-                return Convert.ToInt32(currentItem.Block.Arg7_Byte0);
+                return currentItem.Block.Arg7_Byte0;
             }
             set 
             {
@@ -172,11 +172,11 @@ namespace BlockEditor2.ViewModel.Pages
             {
                 // The unit selects which parameter supplies the milliseconds per step; a zero
                 // parameter is treated as 1 so the display never shows 0 for a nonzero count.
-                int parm = (int)BlockEditorManager.Instance.Params.GetParameterValue(0x3C, 0x3C + (int)TimeUintTRUE);
-                parm = parm == 0 ? 1 : parm;
+                int timebase = (int)BlockEditorManager.Instance.Params.GetParameterValue(0x3C, 0x3C + (int)TimeUintTRUE);
+                timebase = timebase == 0 ? 1 : timebase;
                 // Example: a count of 20 with a unit parameter of 100 shows "2000" followed by the
                 // millisecond unit.
-                return (TimeValueTRUE * parm).ToString() + ' ' + Resources.MillisecondUnit;
+                return (TimeValueTRUE * timebase).ToString() + ' ' + Resources.MillisecondUnit;
             }
         }
 
@@ -184,7 +184,7 @@ namespace BlockEditor2.ViewModel.Pages
         {
             get
             {
-                return Convert.ToInt32(currentItem.Block.Arg7_Byte1);
+                return currentItem.Block.Arg7_Byte1;
             }
             set
             {
@@ -215,9 +215,9 @@ namespace BlockEditor2.ViewModel.Pages
         {
             get
             {
-                int parm = (int)BlockEditorManager.Instance.Params.GetParameterValue(0x3C, 0x3C + (int)TimeUintFALSE);
-                parm = parm == 0 ? 1 : parm;
-                return (TimeValueFALSE * parm).ToString() + ' ' + Resources.MillisecondUnit;
+                int timebase = (int)BlockEditorManager.Instance.Params.GetParameterValue(0x3C, 0x3C + (int)TimeUintFALSE);
+                timebase = timebase == 0 ? 1 : timebase;
+                return (TimeValueFALSE * timebase).ToString() + ' ' + Resources.MillisecondUnit;
             }
         }
 
@@ -231,7 +231,7 @@ namespace BlockEditor2.ViewModel.Pages
                 string.Format("{0} : {1}", item.Block.Arg6 + item.Block.Arg1 - 1, Resources.BlockItemNameInvalid);
 
             // Arg5_L of zero means no negation; any other value adds the NOT text.
-            string notString = item.Block.Arg5_L == 0 ? string.Empty : Resources.ParamConditionsNot;
+            string notString = item.Block.Arg5_L == (byte)SelfLosicals.KEEP ? string.Empty : Resources.ParamConditionsNot;
 
             return Resources.ParamConditionsIf + notString + firstblockname + Resources.ParamConditionsTo + endblockname + Resources.ParamConditionsEnd;
         }
@@ -282,7 +282,7 @@ namespace BlockEditor2.ViewModel.Pages
                 previousBlock.Code == (int)BlockItem.BlockFunctionTypes.Block76h)
             {
                 // Arg5_H of zero reads as AND, any other value as OR.
-                return item.Block.Arg5_H == 0 ? Resources.PreviousLosicalOperationAND : Resources.PreviousLosicalOperationOR;
+                return item.Block.Arg5_H == (byte)PreviousLosicalOperations.AND ? Resources.PreviousLosicalOperationAND : Resources.PreviousLosicalOperationOR;
             }
             else return string.Empty;
         }
